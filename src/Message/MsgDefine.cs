@@ -1,0 +1,239 @@
+using UnityEngine;
+
+namespace Message
+{
+	public enum Common_msg
+	{
+		/// <summary>
+		/// Values are implicit and run consecutively from zero, so inserting or reordering a key
+		/// shifts every later value and breaks any table indexed by them.
+		/// </summary>
+		GAMESTART = 0,
+		STAGECLEAR,
+		RECOMMENDAPP,
+		HOWTO_TITLE,
+		MENU,
+		RETRY,
+		STAGESELECT,
+		TO_TITLE,
+		RANKING_RANK,
+		RANKING_TOPRANK,
+		RANKING_WEEKLY,
+
+		BUTTONRANKING_REQ_TEXT,
+		UI_RANKPOINT,
+		RANKING_USER_NAME_ERROR_TITLE,
+		RANKING_USER_NAME_ERROR_MESSAGE,
+		RANKING_USER_NAME_ERROR_BUTTONCAPTION,
+		RANKING_NETWORK_ERROR_TITLE,
+		RANKING_NETWORK_ERROR_MESSAGE,
+		
+		RANKING,
+		BEST_SCORE,
+		RANK,
+		PEOPLE,
+		NAME,
+		BUTTON_OK,
+		BUTTON_CANCEL,
+		REGISTER_RANKING_CAPTION, 
+		REGISTER_RANKING_INPUT_NAME,
+		REGISTER_RANKING_DESCRIPTION_1,
+		REGISTER_RANKING_DESCRIPTION_2,
+		ALERT_RANKING_NAME,
+		REGISTER_RANKING_INPUT_NAME_LANDSCAPE,
+		REGISTER_RANKING_DESCRIPTION_1_LANDSCAPE,
+		ALERT_RANKING_NAME_LANDSCAPE,
+		
+		RANKING_OUT_OF_RANK,
+		
+		WEBVIEW_BACK,
+		SNS_BUTTON,
+		PRIVACY_POLICY,
+		SECRETGAMESTART,
+		
+		//対戦モード
+		TAG_MAIN,
+		TAG_SUB,
+		TAG_1P,
+		TAG_2P,
+		
+		TAG_HOST_MAIN,
+		TAG_HOST_SUB_00,
+		TAG_HOST_SUB_01,
+		TAG_HOST_SUB_02,
+
+		TAG_HOST_CONNECTED_00,
+		TAG_HOST_CONNECTED_01,
+		TAG_HOST_CONNECTED_START,
+
+		TAG_CLIENT_MAIN,
+		TAG_CLIENT_SUB_00,
+		TAG_CLIENT_SUB_01,
+		TAG_CLIENT_BUTTON,
+
+		TAG_CLIENT_CONNECTED_00,
+		TAG_CLIENT_CONNECTED_01,
+				
+		TIMEOUT,
+		TIMEOUT_MESSAGE,
+						
+		HELP_MAIN,
+		HELP_TAG_00,
+		HELP_TAG_01,
+		HELP_TAG_02,
+		HELP_TAG_03,
+
+		TAG_START_00,
+		TAG_START_01,
+
+		START_BUTTON_00,
+		START_BUTTON_01,
+		START_BUTTON_02,
+		
+		TAG_START_MAIN,
+
+		SECRET_MSG_MAIN_01,
+		SECRET_MSG_SUB_01,
+		
+		SECRET_MSG_MAIN_02,
+		SECRET_MSG_SUB_02,
+
+		CONNECT_ERROR_MAIN,
+		CONNECT_ERROR_SUB,
+
+		/// <summary>
+		/// Count of keys, not a text; keep it last so it equals the number of entries above.
+		/// </summary>
+		MAX_NUM,
+	}
+
+	public enum Game_msg
+	{
+		/// <summary>
+		/// Values are implicit and consecutive from zero, so keep the order in step with whatever
+		/// text table they index.
+		/// </summary>
+		TIMELABEL = 0,
+		TITLE_MENU,
+		RESULT_TITLE,
+		GAMEOVER,
+		HELP,
+		GAME_TITLE,		
+		
+		/// <summary>
+		/// The numbered groups run 000–029, 100–129 and 200–229 with no gaps in the enum, so a
+		/// name's digits do not equal its value.
+		/// </summary>
+		CLASS_000,
+		CLASS_001,
+		CLASS_002,
+		CLASS_003,
+		CLASS_004,
+		CLASS_005,
+		CLASS_006,
+		CLASS_007,
+		CLASS_008,
+		CLASS_009,
+		CLASS_010,
+		CLASS_011,
+		CLASS_012,
+		CLASS_013,
+		CLASS_014,
+		CLASS_015,
+		CLASS_016,
+		CLASS_017,
+		CLASS_018,
+		CLASS_019,
+		CLASS_020,
+		CLASS_021,
+		CLASS_022,
+		CLASS_023,
+		CLASS_024,
+		CLASS_025,
+		CLASS_026,
+		CLASS_027,
+		CLASS_028,
+		CLASS_029,
+		CLASS_100,
+		CLASS_101,
+		CLASS_102,
+		CLASS_103,
+		CLASS_104,
+		CLASS_105,
+		CLASS_106,
+		CLASS_107,
+		CLASS_108,
+		CLASS_109,
+		CLASS_110,
+		CLASS_111,
+		CLASS_112,
+		CLASS_113,
+		CLASS_114,
+		CLASS_115,
+		CLASS_116,
+		CLASS_117,
+		CLASS_118,
+		CLASS_119,
+		CLASS_120,
+		CLASS_121,
+		CLASS_122,
+		CLASS_123,
+		CLASS_124,
+		CLASS_125,
+		CLASS_126,
+		CLASS_127,
+		CLASS_128,
+		CLASS_129,
+		CLASS_200,
+		CLASS_201,
+		CLASS_202,
+		CLASS_203,
+		CLASS_204,
+		CLASS_205,
+		CLASS_206,
+		CLASS_207,
+		CLASS_208,
+		CLASS_209,
+		CLASS_210,
+		CLASS_211,
+		CLASS_212,
+		CLASS_213,
+		CLASS_214,
+		CLASS_215,
+		CLASS_216,
+		CLASS_217,
+		CLASS_218,
+		CLASS_219,
+		CLASS_220,
+		CLASS_221,
+		CLASS_222,
+		CLASS_223,
+		CLASS_224,
+		CLASS_225,
+		CLASS_226,
+		CLASS_227,
+		CLASS_228,
+		CLASS_229,
+
+		SNS_HASH_TAG,
+		ANDROID_URL,
+		APPSTORE_URL,
+
+		COMMON_SNS_MSG,
+		RESULT_SNS_00_MSG,
+		RESULT_SNS_01_MSG,
+		RESULT_SNS_02_MSG,
+		RESULT_SNS_10_MSG,
+		RESULT_SNS_11_MSG,
+		RESULT_SNS_12_MSG,
+		RESULT_SNS_20_MSG,
+		RESULT_SNS_21_MSG,
+		RESULT_SNS_22_MSG,
+		SECONDS,
+
+		/// <summary>
+		/// Count of keys, not a text; keep it last.
+		/// </summary>
+		MAX_NUM,
+	}
+}

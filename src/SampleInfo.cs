@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class SampleInfo : MonoBehaviour {
+
+	/// <summary>
+	/// Immediate-mode GUI, so this runs several times per frame and rebuilds the whole panel each
+	/// call.
+	/// </summary>
+	private void OnGUI () {
+		GUILayout.Label ("iTween can spin, shake, punch, move, handle audio, fade color and transparency \nand much more with each task needing only one line of code.");
+		
+		GUILayout.BeginHorizontal ();
+			
+			GUILayout.Label ("iTween works with C#, JavaScript and Boo. For full documentation and examples visit:");
+			// Button returns true only on the frame it is clicked, so the browser opens once per
+			// click.
+			if(GUILayout.Button ("http://itween.pixelplacement.com")){
+				Application.OpenURL ("http://itween.pixelplacement.com");
+			}
+			
+		GUILayout.EndHorizontal ();
+	}
+}
