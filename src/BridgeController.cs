@@ -39,7 +39,7 @@ public class BridgeController : MonoBehaviour {
 		}
 		heavyMemory = null;	
 		
-		if (Singleton<gameBase>.GetInstance().GameMode == gameBase.GamePlayMode.NormalMode) {
+		if (Singleton<gameBase>.GetInstance().GameMode == gameBase.GamePlayMode.MainMode) {
 			// Normal mode builds the bridge chip by chip. The other modes use only the two fixed
 			// tag effects above and below.
 			StartCoroutine("BridgeMake");

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TouchScript;
-using TouchScript.Gestures;
 
 public class GameStartMenu: Singleton<GameStartMenu> {
 

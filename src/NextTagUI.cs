@@ -26,7 +26,7 @@ public class NextTagUI : MonoBehaviour {
 		//ぷれファブが、接統エラーの時
 		if(type == TagUIPanel.PrefabList.ConnectionError)return;
 		//プレファブが、タグメニュー
-		if(type == TagUIPanel.PrefabList.TagMenu)return;
+		if(type == TagUIPanel.PrefabList.Start)return;
 		if(type == TagUIPanel.PrefabList.Player_1_Waitting)return;
 
 		transform.parent.gameObject.GetComponent<TagUIPanel>().SearchDialogCancel();

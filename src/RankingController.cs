@@ -37,6 +37,7 @@ public class RankingController : MonoBehaviour
 		DESC,     	// 降順
 		MAX_NUM
 	}
+	public enum MESSAGE_TYPE { RANKING_TIMEATTACK = 0, RANKING_TIMELIMIT = 1, RANKING_DRAWING = 2 }
 
 	//===スコアの送信に失敗した場合こっちの値を送る===//
 	public readonly static int[] ERROR_SCORE = {-1, -1};

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Result screen shown after a stage clear, in one of two layouts: the star panel (int rank
@@ -253,7 +252,7 @@ public class UIResultClear : UIRetryMenuBase
 		{
 			// With no prompt, retry runs in drawing or auto-tag mode, and in tag mode only on the
 			// server. In any other case nothing happens here; AutoRetry covers the client.
-			if (gameBase.GamePlayMode.DrawingMode == Singleton<gameBase>.GetInstance().GameMode ||
+			if (gameBase.GamePlayMode.MainMode == Singleton<gameBase>.GetInstance().GameMode ||
 			    gameBase.GamePlayMode.AutoTagPlay == Singleton<gameBase>.GetInstance().GameMode)
 			{
 				base.OnPushRetry();	

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using App;
 using ServerInfo;
 using ClientInfo;
 using System.Linq;
@@ -708,7 +707,7 @@ public class gameBase : Singleton<gameBase> {
 
         MapChips mapChips = MapChip_Obj[getNowStage()].GetComponent<MapChips>();
 
-        if(mapChips.mapTagType == MapChips.MapTagType.Default) {
+        if(mapChips.mapTagType == MapChips.MapTagType.DoubleTarget) {
             // Defのマップチップを生成したときは
 
             // サーバかクライアントの両方に通常ターゲットは配置しておく

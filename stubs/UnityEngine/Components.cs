@@ -67,7 +67,7 @@ namespace UnityEngine
 		public void Play() { isPlaying = true; isPaused = false; Console.WriteLine("Sound: play " + ClipName); }
 		public void Stop() { isPlaying = false; isPaused = false; Console.WriteLine("Sound: stop " + ClipName); }
 		public void Pause() { isPaused = true; Console.WriteLine("Sound: pause " + ClipName); }
-		public void UnPause() { isPaused = false; Console.WriteLine("Sound: resume " + ClipName); }
+		public void UnPause() { if (!isPaused) return; isPaused = false; Console.WriteLine("Sound: resume " + ClipName); }
 	}
 
 	public struct RaycastHit

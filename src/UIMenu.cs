@@ -1,0 +1,59 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The title panel: starts a game behind a fade and holds the header web view.
+/// </summary>
+public class UIMenu : MonoBehaviour
+{
+	private WebViewObject m_HeaderWebView = null;
+
+	public void Open()
+	{
+		gameObject.SetActive( true );
+	}
+
+	public void Close()
+	{
+		gameObject.SetActive( false );
+	}
+
+	//! ゲーム開始: フェードアウトしてタイトルを閉じ、フェードイン
+	public void OnPushGameStart()
+	{
+		App.UI.FadeOut( () => {
+			Close();
+			App.State.Change( ApplicationManager.STATE.GAME );
+			App.GameControl.SendMessage( "OnCompleteGameStartFadeOut" );
+			App.UI.FadeIn( () => {
+				App.GameControl.SendMessage( "OnCompleteGameStartFadeIn" );
+			} );
+		} );
+	}
+
+	public void PushBluetoothStartButton()
+	{
+	}
+
+	public void CreateHeaderWebView()
+	{
+		m_HeaderWebView = App.CreateWebView( Property.ApiUrl + "ads/header?app=" + Property.BundleIdentifier, new Action<string>( OnEvent ), true );
+	}
+
+	public void DestroyWebView()
+	{
+		if( m_HeaderWebView != null )
+		{
+			Destroy( m_HeaderWebView.gameObject );
+		}
+	}
+
+	//! Links from the header open in the browser.
+	private void OnEvent( string message )
+	{
+		if( message != null && message.Contains( "http" ) )
+		{
+			Application.OpenURL( message );
+		}
+	}
+}
