@@ -63,6 +63,7 @@ public class GameControllerBase : MonoBehaviour
 	public FacebookInfo Facebook { get { return m_Facebook; } }
 	public string TwitterMessage { get { return m_TwitterMessage; } }
 	public string LineMessage { get { return m_LineMessage; } }
+	public string GooglePlusMessage { get { return m_GooglePlusMessage; } }
 	public RankingModeInfo RankingMode { get { return m_RankingMode; } }
 
 	//! Made afresh on each read (OnRequestCreateMyHighScore).

@@ -31,6 +31,13 @@ public class UIMenu : MonoBehaviour
 		} );
 	}
 
+	//! 共有ボタン: SNSメニューを通常のメッセージで開く
+	public void OnPushSNS()
+	{
+		App.UI.SNSMenu.ResultMode = false;
+		App.UI.SNSMenu.Open();
+	}
+
 	public void PushBluetoothStartButton()
 	{
 	}

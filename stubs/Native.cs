@@ -86,6 +86,11 @@ public static class Native
 		Console.WriteLine("Native.postLine " + message);
 	}
 
+	public static void postGooglePlus(string message)
+	{
+		Console.WriteLine("Native.postGooglePlus " + message);
+	}
+
 	// Makes the user key once (kept in PlayerPrefs) and answers with getUniqueId to the RankingController object.
 	public static void getUserKey()
 	{

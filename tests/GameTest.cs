@@ -24,9 +24,11 @@ public abstract class GameTest : IDisposable
 		if (build) Start();
 	}
 
-	/// <summary>Builds the scene as the host does and lets the title settle.</summary>
+	/// <summary>Builds the scene as the host does and lets the title settle; the game's statics start afresh, as in a new process.</summary>
 	protected void Start()
 	{
+		CustomSaveData.save_field = new CustomSaveData.SaveField();
+		SaveData.SystemSaveData = new SaveData.SystemSaveField();
 		Scene.Build();
 		Run(0.5f);
 	}
@@ -54,11 +56,12 @@ public abstract class GameTest : IDisposable
 	public virtual void Dispose()
 	{
 		Console.SetOut(m_Console);
-		Assert.Empty(Engine.Errors);
+		var errors = Engine.Errors.ToArray();
 		Engine.Reset();
 		Time.timeScale = 1f;
 		if (File.Exists(SaveFile)) File.Delete(SaveFile);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
 		PlayerPrefs.Reload();
+		Assert.Empty(errors);
 	}
 }
