@@ -49,6 +49,8 @@ public static class Commands
 				if (w is UILabel l && l.text.Length > 0) sb.AppendLine(go.name + ": " + l.text);
 				else if (w is UISprite s && !string.IsNullOrEmpty(s.spriteName)) sb.AppendLine(go.name + " [" + s.spriteName + "]");
 			}
+			exSpriteFont font = go.GetComponent<exSpriteFont>();
+			if (font != null && font.enabled) sb.AppendLine(go.transform.parent.name + "/" + go.name + ": " + font.text);
 		}
 		return sb.ToString();
 	}

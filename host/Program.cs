@@ -1,6 +1,6 @@
 // The host: does Unity's part for the game's scripts. It builds the scene, shows the title and reads commands,
 // one a line, from the terminal or a piped file: tap NAME, type TEXT, wait SECONDS, show, quit.
-// Settings (environment): PLAYERPREFS_FILE (the save file).
+// Settings (environment): PLAYERPREFS_FILE (the save file), RANKING_URL (the ranking server; default: a local stand-in).
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -12,6 +12,7 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
+		RankingUI.StartServer();
 		Scene.Build();
 		Wait(0.5f);
 		Console.Write(Commands.Show());

@@ -14,11 +14,11 @@ public static class SNSUI
 		UISNS menu = Add<UISNS>(sns);
 		GameObject scale = Obj("Scale", sns);
 		Set(menu, "m_ScaleObject", scale);
-		Set(menu, "m_TwitterButton", Caption("Twitter", Button("Button Twitter", scale, sns, "OnPushTwitter", -150f, 0f)));
-		Set(menu, "m_LineButton", Caption("LINE", Button("Button LINE", scale, sns, "OnPushLine", -50f, 0f)));
-		Set(menu, "m_FacebookButton", Caption("Facebook", Button("Button Facebook", scale, sns, "OnPushFacebook", 50f, 0f)));
-		Set(menu, "m_GooglePlusButton", Caption("Google+", Button("Button GooglePlus", scale, sns, "OnPushGooglePlus", 150f, 0f)));
-		Caption("Close", Button("Button Close", scale, sns, "OnPushClose", 0f, -100f));
+		Set(menu, "m_TwitterButton", Button("Button Twitter", scale, sns, "OnPushTwitter", -150f, 0f, "Twitter"));
+		Set(menu, "m_LineButton", Button("Button LINE", scale, sns, "OnPushLine", -50f, 0f, "LINE"));
+		Set(menu, "m_FacebookButton", Button("Button Facebook", scale, sns, "OnPushFacebook", 50f, 0f, "Facebook"));
+		Set(menu, "m_GooglePlusButton", Button("Button GooglePlus", scale, sns, "OnPushGooglePlus", 150f, 0f, "Google+"));
+		Button("Button Close", scale, sns, "OnPushClose", 0f, -100f, "Close");
 		manager.m_SNSMenu = menu;
 		sns.SetActive(false);
 
@@ -26,21 +26,14 @@ public static class SNSUI
 		GameObject gp = Obj("Panel GooglePlus", ui, 0f, 0f, -20f);
 		manager.m_GooglePlus = Add<UIGooglePlus>(gp);
 		Label("Label Message", gp, "Google+", 0f, 100f);
-		Caption("Share", Button("Button Share", gp, gp, "OnPushShare", 0f, 0f));
-		Caption("Close", Button("Button Close", gp, gp, "Close", 0f, -100f));
+		Button("Button Share", gp, gp, "OnPushShare", 0f, 0f, "Share");
+		Button("Button Close", gp, gp, "Close", 0f, -100f, "Close");
 		gp.SetActive(false);
 
 		// "Panel RecommendApp": the web view covers the screen above its close button, whose target the opener sets.
 		GameObject rec = Obj("Panel RecommendApp", ui, 0f, 0f, -20f);
 		manager.m_RecommendApp = Add<UIRecommendApp>(rec);
-		Set(manager.m_RecommendApp, "m_CloseButtonMessage", Caption("Close", Button("Button Close", rec, null, null, 0f, -280f)).GetComponent<UIButtonMessage>());
+		Set(manager.m_RecommendApp, "m_CloseButtonMessage", Button("Button Close", rec, null, null, 0f, -280f, "Close").GetComponent<UIButtonMessage>());
 		rec.SetActive(false);
-	}
-
-	/// <summary>The button's caption, so that the screen shows it.</summary>
-	static GameObject Caption(string text, GameObject button)
-	{
-		Label("Label", button, text);
-		return button;
 	}
 }

@@ -64,7 +64,9 @@ public static class Scene
 		manager.m_FadeSprite.color = new Color(0f, 0f, 0f, 0f);
 		manager.m_FadeSprite.gameObject.SetActive(false);
 		manager.m_Menu = Title(root);
+		MenuUI.Build(manager, manager.m_Menu.gameObject);
 		SNSUI.Build(manager);
+		RankingUI.Build(manager);
 
 		managers.SetActive(true);
 		root.SetActive(true);
@@ -82,7 +84,8 @@ public static class Scene
 		StartButton(title, "Button Normal", "PushNormalStartButton", StartButtonType.StartButton.Normal, 60f);
 		StartButton(title, "Button Hard", "PushHardStartButton", StartButtonType.StartButton.Hard, 0f);
 		StartButton(title, "Button Tag", "pushTagStartButton", StartButtonType.StartButton.Tag, -60f);
-		Label("Label", Button("Button Share", title, title, "OnPushSNS", 0f, -120f), "Share");
+		Button("Button Share", title, title, "OnPushSNS", 0f, -120f, "Share");
+		Button("Button Ranking", title, title, "OnPushRanking", 0f, -180f, "Ranking");
 		return menu;
 	}
 

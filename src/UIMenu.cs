@@ -38,6 +38,15 @@ public class UIMenu : MonoBehaviour
 		App.UI.SNSMenu.Open();
 	}
 
+	//! ランキング: フェードアウトしてタイトルを閉じ、ランキングを開く (ランキングがフェードインする)
+	public void OnPushRanking()
+	{
+		App.UI.FadeOut( () => {
+			Close();
+			App.UI.Ranking.Open();
+		} );
+	}
+
 	public void PushBluetoothStartButton()
 	{
 	}

@@ -1,0 +1,97 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 6: sharing from the result screen and the title, and the pause menu's web views.</summary>
+public class SNSTests : GameTest
+{
+	const string Url = "http://play.example/jp.example.sukimaduel";
+
+	public override void Dispose()
+	{
+		Native.Connected = true;
+		base.Dispose();
+	}
+
+	/// <summary>What a hidden button of the SNS menu sends when it is shown and tapped.</summary>
+	static void Press(string function)
+	{
+		App.UI.SNSMenu.SendMessage(function);
+		Engine.Tick(1f / 30f);
+	}
+
+	/// <summary>Opens the menu with the button, posts on each SNS, is refused by Google+, signs in after all, and closes.</summary>
+	void Share(string open, string twitter, string line, string facebook, string googlePlus)
+	{
+		Tap(open);
+		Transform scale = App.UI.SNSMenu.transform.FindChild("Scale");
+		Assert.InRange(scale.localScale.x, 0.1f, 0.5f);
+		Run(0.5f);
+		Assert.Equal(1f, scale.localScale.x);
+		Assert.Null(Commands.Find("Button LINE"));
+		Assert.Null(Commands.Find("Button GooglePlus"));
+		Assert.NotNull(Commands.Find("Button Facebook"));
+		Tap("Button Twitter");
+		Assert.Contains("Native.postTwitter " + twitter + "\n", Output);
+		Press("OnPushLine");
+		Assert.Contains("Native.postLine " + line + "\n", Output);
+		Tap("Button Facebook");
+		Assert.Contains("Native.postFacebook " + Url + " | Laser Time Attack | " + facebook + " | \n", Output);
+		Press("OnPushGooglePlus");
+		Assert.Contains("Native.signInGooglePlus failed", Output);
+		Assert.False(App.UI.SNSMenu.ButtonLock);
+		Assert.DoesNotContain("Native.postGooglePlus", Output);
+		// Had the sign-in succeeded: the general mode opens the Google+ screen, the result mode shares at once.
+		App.UI.SNSMenu.SendMessage("OnSuccessSigninGooglePlus");
+		if (Commands.Find("Panel GooglePlus") != null) Tap("Panel GooglePlus/Button Share");
+		Assert.Contains("Native.postGooglePlus " + googlePlus + "\n", Output);
+		Assert.Null(Commands.Find("Panel GooglePlus"));
+		Tap("Panel SNS/Scale/Button Close");
+		Run(0.1f);
+		Assert.True(scale.localScale.x < 1f && App.UI.SNSMenu.gameObject.activeSelf);
+		Run(0.3f);
+		Assert.False(App.UI.SNSMenu.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ResultScreenSharesTheResult()
+	{
+		Tap("Button Normal");
+		Run(3f);
+		for (int i = 0; i < 30; i++) { Tap("Button Shot"); Run(4f); }
+		Run(4f);
+		string seconds = Commands.Find("Panel Middle/Label Score").GetComponent<UILabel>().text.Replace("sec", "");
+		string result = "I cleared normal mode with " + seconds + " sec left, rank: " + Commands.Find("Label Rank").GetComponent<UILabel>().text + ". Can you beat it? ";
+		Share("Button SNS", result + Url + " #LaserTimeAttack", result + Url, result, result + Url);
+	}
+
+	[Fact]
+	public void TitleSharesTheGeneralMessages()
+	{
+		App.UI.SNSMenu.ResultMode = true;	// as a result screen leaves it
+		string general = "Play Laser Time Attack! ";
+		Share("Button Share", general + Url + " #LaserTimeAttack", general + Url, general, general + Url);
+	}
+
+	[Fact]
+	public void PauseMenuOpensTheWebViewsOnlyOnline()
+	{
+		Tap("Button Normal");
+		Run(3f);
+		Tap("Button Menu");
+		Tap("RecommendApplication");
+		Assert.Contains("WebView: " + Property.ApiUrl + "ads/pickuplist?app=" + Property.BundleIdentifier + "&window=landscape&market=GOOGLE_PLAY margins 0,0,0,", Output);
+		Assert.Contains("Native.enableAds False", Output);
+		Tap("Panel RecommendApp/Button Close");
+		Assert.Null(Commands.Find("Panel RecommendApp"));
+		Assert.EndsWith("Native.enableAds True\nWebView: closed\n", Output.Replace("\r", ""));
+		Tap("Pricy");
+		Assert.Contains("WebView: " + UIPrivacyPolicy.POLICY_URL + "?app=" + Property.BundleIdentifier, Output);
+		Tap("Panel PrivacyPolicy/Button Close");
+		Assert.EndsWith("Native.enableAds True\nWebView: closed\n", Output.Replace("\r", ""));
+		Native.Connected = false;
+		Tap("RecommendApplication");
+		Tap("Pricy");
+		Assert.EndsWith(string.Concat(System.Linq.Enumerable.Repeat("Native.IsConnectedNetwork False\nNative.ShowMessage Network Error | Could not connect. Please check your network and try again. | [OK]\n", 2)), Output.Replace("\r", ""));
+		Assert.Null(Object.FindObjectOfType<WebViewObject>());
+	}
+}
