@@ -130,4 +130,19 @@ public class MenuTests : GameTest
 		Assert.Equal(1, Game.p_StageType);
 		Assert.True(Game.getIsShotOK());
 	}
+
+	[Fact]
+	public void RecordsUnlocksAndOnceOnlyMarkersSurviveARestart()
+	{
+		StartFrom("Button Normal");
+		ClearAllStages();
+		int best = CustomSaveData.save_field.highScoreTime;
+		Restart();
+		Assert.Equal(best, CustomSaveData.save_field.highScoreTime);
+		Assert.Equal(2, CustomSaveData.save_field.hardStage);
+		Assert.True(CustomSaveData.save_field.reviewFlag);
+		StartFrom("Button Normal");
+		ClearAllStages();
+		Assert.Single(Output.Split('\n'), l => l.StartsWith("Native.goReview"));
+	}
 }
