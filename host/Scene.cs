@@ -14,6 +14,7 @@ public static class Scene
 		Engine.Reset();
 		Prefabs.Build();
 		UIPrefabs.Build();
+		TagUI.Build();
 
 		GameObject managers = Obj("Managers", (Transform)null);
 		managers.SetActive(false);
@@ -79,7 +80,9 @@ public static class Scene
 		UIMenu menu = Add<UIMenu>(title);
 		Add<StartMenuLandscapeUI>(title);
 		Add<CreateCommonUI>(title);
-		Add<CreateTagUI>(title);
+		CreateTagUI tag = Add<CreateTagUI>(title);
+		tag.prefabTagMenu = TagUI.Menu;
+		tag.prefabThanks = TagUI.Thanks;
 		Label("Label Title", title, "LASER TIME ATTACK", 0f, 200f);
 		StartButton(title, "Button Normal", "PushNormalStartButton", StartButtonType.StartButton.Normal, 60f);
 		StartButton(title, "Button Hard", "PushHardStartButton", StartButtonType.StartButton.Hard, 0f);

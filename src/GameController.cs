@@ -113,9 +113,8 @@ public class GameController : GameControllerBase
         ranking_local.Add(CustomSaveData.GetLocalHardScoreTime());
 
         int[] ranking_new_record = Singleton<gameBase>.GetInstance().GetSingleNewRecord();
-        // Uses ERROR_SCORE as the base, so any slot with no local time keeps the error value. This
-        // writes into the shared array itself, not into a copy.
-        int[] ranking_send = RankingController.ERROR_SCORE;
+        // Uses a copy of ERROR_SCORE as the base, so any slot with no local time keeps the error value.
+        int[] ranking_send = (int[])RankingController.ERROR_SCORE.Clone();
         for (int cnt = 0; cnt < ranking_local.Count; ++cnt)
         {
             // A local time of 0 means never stored; that slot is not sent as a score.

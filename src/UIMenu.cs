@@ -47,8 +47,18 @@ public class UIMenu : MonoBehaviour
 		} );
 	}
 
+	//! タグ(ホスト): ゲストにGameStartを送ってからゲーム開始
 	public void PushBluetoothStartButton()
 	{
+		ServerInfo.ServerData.DataInit();
+		OnPushGameStart();
+	}
+
+	//! タグ(ゲスト): ホストのGameStartで、ホストと同じくロビーのページを閉じてゲーム開始
+	public void ClientAutoGameStart()
+	{
+		foreach( NextTagUI page in GetComponentsInChildren<NextTagUI>() ) page.Close();
+		OnPushGameStart();
 	}
 
 	public void CreateHeaderWebView()

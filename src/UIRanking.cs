@@ -254,6 +254,7 @@ public class UIRanking : UIController {
 		m_RankingTitle.text = App.UI.GetCommonMessage(Message.Common_msg.RANKING) + " " + title;
 		App.Ranking.getData( (int)m_ViewMode );
 		ResetRankingDisp();
+		m_WeeklyButton.SetActiveButton(true);
 	}
 
 }

@@ -83,15 +83,16 @@ public class SNSTests : GameTest
 		Assert.Contains("Native.enableAds False", Output);
 		Tap("Panel RecommendApp/Button Close");
 		Assert.Null(Commands.Find("Panel RecommendApp"));
-		Assert.EndsWith("Native.enableAds True\nWebView: closed\n", Output.Replace("\r", ""));
+		Assert.EndsWith("Native.enableAds True\nWebView: closed\n", Output);
 		Tap("Pricy");
 		Assert.Contains("WebView: " + UIPrivacyPolicy.POLICY_URL + "?app=" + Property.BundleIdentifier, Output);
 		Tap("Panel PrivacyPolicy/Button Close");
-		Assert.EndsWith("Native.enableAds True\nWebView: closed\n", Output.Replace("\r", ""));
+		Assert.EndsWith("Native.enableAds True\nWebView: closed\n", Output);
 		Native.Connected = false;
 		Tap("RecommendApplication");
 		Tap("Pricy");
-		Assert.EndsWith(string.Concat(System.Linq.Enumerable.Repeat("Native.IsConnectedNetwork False\nNative.ShowMessage Network Error | Could not connect. Please check your network and try again. | [OK]\n", 2)), Output.Replace("\r", ""));
+		string error = "Native.IsConnectedNetwork False\nNative.ShowMessage Network Error | Could not connect. Please check your network and try again. | [OK]\n";
+		Assert.EndsWith(error + error, Output);
 		Assert.Null(Object.FindObjectOfType<WebViewObject>());
 	}
 }
