@@ -321,6 +321,7 @@ public class UIResultClear : UIRetryMenuBase
 		else
 		{
 			SaveData.SystemSaveData.RegisterFlag = true;
+			SaveData.Save();
 			
 			//スキップしたタイミングでユーザー名登録済みならそのまま送信してよし
 			if( !String.IsNullOrEmpty( SaveData.SystemSaveData.UserName ) )

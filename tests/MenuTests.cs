@@ -145,4 +145,24 @@ public class MenuTests : GameTest
 		ClearAllStages();
 		Assert.Single(Output.Split('\n'), l => l.StartsWith("Native.goReview"));
 	}
+
+	[Fact]
+	public void TheResultAsksForANameOnceThenRetryAndTitleGoOn()
+	{
+		StartFrom("Button Normal");
+		ClearAllStages();
+		Tap("Panel Rank/Button Retry");
+		Assert.True(App.UI.RegisterRanking.gameObject.activeSelf);
+		Tap("Panel RegisterRanking/Button Cancel");
+		Run(1.5f);
+		Assert.Null(Object.FindObjectOfType<UIResultClear>());
+		Assert.Equal("Stage_1_1", Game.GetMapChipComp().transform.parent.name);
+		Run(3f);
+		ClearAllStages();
+		Tap("Panel Rank/Button Title");
+		Assert.False(App.UI.RegisterRanking.gameObject.activeSelf);
+		Run(3f);
+		Assert.True(TitleShown);
+		Assert.Null(Object.FindObjectOfType<UIResultClear>());
+	}
 }
