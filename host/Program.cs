@@ -1,6 +1,7 @@
 // The host: does Unity's part for the game's scripts. It builds the scene, shows the title and reads commands,
 // one a line, from the terminal or a piped file: tap NAME, type TEXT, wait SECONDS, show, quit.
-// Settings (environment): PLAYERPREFS_FILE (the save file), RANKING_URL (the ranking server; default: a local stand-in).
+// Settings (environment): PLAYERPREFS_FILE (the save file), RANKING_URL (the ranking server; default: a local stand-in),
+// BLUETOOTH_PORT (tag mode's link: two hosts with the same port are the two devices; default 47800).
 using System;
 using System.Diagnostics;
 using System.Threading;

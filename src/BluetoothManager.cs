@@ -129,14 +129,13 @@ public class BluetoothManager : Singleton<BluetoothManager>
 			if( e == BluetoothRadio.Event.Connected )
 			{
 				m_State = m_Role;
-				if( panel == null ) continue;
 				if( m_State == BluetoothState.Server ) panel.ConnectingClient( text );
 				else panel.ConnectingServer( text );
 			}
 			else if( e == BluetoothRadio.Event.Refused )
 			{
 				TurnOffBluetoothThread();
-				if( panel != null ) panel.ConnectionError( text );
+				panel.ConnectionError( text );
 			}
 			else if( e == BluetoothRadio.Event.Lost )
 			{

@@ -79,7 +79,7 @@ public class TagTests : GameTest
 	/// <summary>Runs frames until the condition holds (at most 10 s of game time), giving the link time to deliver.</summary>
 	static void Until(Func<bool> done)
 	{
-		for (int i = 0; i < 300 && !done(); i++) { Engine.Tick(1f / 30f); Thread.Sleep(2); }
+		for (int i = 0; i < 300 && !done(); i++) { Engine.Tick(1f / 30f); Thread.Sleep(1); }
 		Assert.True(done());
 	}
 
@@ -170,16 +170,14 @@ public class TagTests : GameTest
 		Assert.NotNull(Commands.Find("Human(Tag1)(Clone)"));
 	}
 
-	[Fact]
-	public void HostPlaysTwentyStagesWithTheGuestToItsResultThenRetryAndTitleTakeTheGuestAlong()
+	/// <summary>The host's countdown waits for the guest's; then twenty stages, each cleared by both, to the result.</summary>
+	void PlayAsHostToTheResult()
 	{
-		StartAsHost();
 		Run(3f);
 		Assert.False(Game.getIsShotOK());
 		Send("SynchronismStart:");
 		Until(() => Heard("SynchronismStart:"));
 		Until(() => Game.getIsShotOK());
-		Assert.True(Heard("ServerElapsedTime:"));
 		// The guest's shot is the 2P character's here.
 		Send("Shot:BlockHit:100.00");
 		Until(() => Sprite("Human(Tag1)(Clone)") == "chara2_lurch01");
@@ -211,18 +209,23 @@ public class TagTests : GameTest
 		Until(() => Heard("Time:"));
 		Assert.NotNull(Commands.Find("AllClearRunTag"));
 		Until(() => UnityEngine.Object.FindObjectOfType<UIResultClear>() != null);
+	}
+
+	[Fact]
+	public void HostPlaysTwentyStagesWithTheGuestToItsResultThenRetryAndTitleTakeTheGuestAlong()
+	{
+		StartAsHost();
+		PlayAsHostToTheResult();
+		Assert.True(Heard("ServerElapsedTime:"));
 		CustomSaveData.Load();
 		int best = CustomSaveData.save_field.tagHighScoreTime;
 		Assert.True(best > 0);
 		Assert.Contains("Label Score: " + string.Format("{0,0:0.0}", best * 0.1f) + "sec", Screen);
 		Forget();
 		Tap("Panel Rank/Button Retry");
-		Until(() => Heard("GameStart:"));
-		Until(() => Heard("RetryGame:"));
-		Send("SynchronismStart:");
-		Until(() => Game.getIsShotOK());
-		Run(64f);
-		Tap("Panel GameOver/Panel Button/Button Title");
+		Until(() => Heard("GameStart:") && Heard("RetryGame:"));
+		PlayAsHostToTheResult();
+		Tap("Panel Rank/Button Title");
 		Until(() => Heard("GoTitle:"));
 		Run(3f);
 		Assert.True(TitleShown);

@@ -80,7 +80,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>The nearest enabled BoxCollider of an active object along the ray; a box holding the origin is not hit.</summary>
+		/// <summary>The nearest enabled BoxCollider of an active object along the ray; a box holding the origin (or touched by it) is not hit.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
@@ -111,7 +111,7 @@ namespace UnityEngine
 
 		static bool Inside(Vector3 p, Vector3 c, Vector3 h)
 		{
-			return Math.Abs(p.x - c.x) < h.x && Math.Abs(p.y - c.y) < h.y && Math.Abs(p.z - c.z) < h.z;
+			return Math.Abs(p.x - c.x) <= h.x && Math.Abs(p.y - c.y) <= h.y && Math.Abs(p.z - c.z) <= h.z;
 		}
 
 		static bool Slab(Vector3 o, Vector3 d, Vector3 c, Vector3 h, out float tHit)

@@ -112,34 +112,35 @@ namespace UnityEngine
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
 		}
 
+		/// <summary>Every OnDisable and OnDestroy of the hierarchy runs while its objects can still be reached; then all are gone.</summary>
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj.m_Destroyed) return;
-			if (obj is GameObject go)
+			if (obj is Component one && !(one is Transform))
 			{
-				var all = new List<GameObject>();
-				Walk(go.transform, all);
-				bool active = go.activeInHierarchy;
-				foreach (GameObject g in all)
-					foreach (Component c in g.m_Components.ToArray()) Dispose(c, active && g.activeInHierarchy);
-				foreach (GameObject g in all) g.m_Destroyed = true;
-				if (go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
+				Dispose(new[] { one });
+				one.gameObject.m_Components.Remove(one);
+				return;
 			}
-			else if (obj is Component c)
-			{
-				if (c is Transform) { DestroyNow(c.gameObject); return; }
-				Dispose(c, c.gameObject.activeInHierarchy);
-				c.gameObject.m_Components.Remove(c);
-			}
-			else obj.m_Destroyed = true;
+			GameObject go = obj is GameObject g ? g : obj is Transform t ? t.gameObject : null;
+			if (go == null) { obj.m_Destroyed = true; return; }
+			var all = new List<GameObject>();
+			Walk(go.transform, all);
+			Dispose(all.SelectMany(x => x.m_Components).ToArray());
+			foreach (GameObject x in all) x.m_Destroyed = true;
+			if (go.transform.m_Parent != null) go.transform.m_Parent.m_Children.Remove(go.transform);
 		}
-		static void Dispose(Component c, bool active)
+		static void Dispose(Component[] components)
 		{
-			if (c.m_Destroyed) return;
-			if (c.m_Awoken && active && c is Behaviour b && b.m_Enabled) Messages.Call(c, "OnDisable");
-			if (c.m_Awoken && !(c is Transform)) Messages.Call(c, "OnDestroy");
-			if (c is MonoBehaviour mb) mb.StopAllCoroutines();
-			c.m_Destroyed = true;
+			foreach (Component c in components)
+				if (!c.m_Destroyed && c.m_Awoken && c.gameObject.activeInHierarchy && c is Behaviour b && b.m_Enabled) Messages.Call(c, "OnDisable");
+			foreach (Component c in components)
+				if (!c.m_Destroyed && c.m_Awoken && !(c is Transform)) Messages.Call(c, "OnDestroy");
+			foreach (Component c in components)
+			{
+				if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+				c.m_Destroyed = true;
+			}
 		}
 
 		/// <summary>Unity's quit: OnApplicationQuit to every behaviour, then PlayerPrefs are written.</summary>
