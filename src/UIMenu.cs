@@ -8,6 +8,17 @@ public class UIMenu : MonoBehaviour
 {
 	private WebViewObject m_HeaderWebView = null;
 
+	//! タイトル表示中はヘッダーのWebビューを出す
+	void OnEnable()
+	{
+		CreateHeaderWebView();
+	}
+
+	void OnDisable()
+	{
+		DestroyWebView();
+	}
+
 	public void Open()
 	{
 		gameObject.SetActive( true );
@@ -63,6 +74,7 @@ public class UIMenu : MonoBehaviour
 
 	public void CreateHeaderWebView()
 	{
+		DestroyWebView();
 		m_HeaderWebView = App.CreateWebView( Property.ApiUrl + "ads/header?app=" + Property.BundleIdentifier, new Action<string>( OnEvent ), true );
 	}
 

@@ -107,7 +107,15 @@ public class MenuTests : GameTest
 		Assert.Equal("Stage_2_1", Game.GetMapChipComp().transform.parent.name);
 		ClearAllStages();
 		Assert.Equal(1, CustomSaveData.save_field.tagStage);
-		Assert.Equal(ThanksUIState.PLAYED, CustomSaveData.save_field.thanksTagPlay);
+		Restart();
+		Tap("Button Tag");
+		Assert.NotNull(Commands.Find("ThanksTagPlay(Clone)"));
+		Assert.NotNull(Commands.Find("TagMenu(Clone)"));
+		Assert.Equal(ThanksUIState.END, CustomSaveData.save_field.thanksTagPlay);
+		Restart();
+		Tap("Button Tag");
+		Assert.Null(Commands.Find("ThanksTagPlay(Clone)"));
+		Assert.NotNull(Commands.Find("TagMenu(Clone)"));
 	}
 
 	[Fact]

@@ -67,6 +67,7 @@ public class SNSTests : GameTest
 	[Fact]
 	public void TitleSharesTheGeneralMessages()
 	{
+		Assert.Contains("WebView: " + Property.ApiUrl + "ads/header?app=" + Property.BundleIdentifier + " margins", Output);
 		App.UI.SNSMenu.ResultMode = true;	// as a result screen leaves it
 		string general = "Play Laser Time Attack! ";
 		Share("Button Share", general + Url + " #LaserTimeAttack", general + Url, general, general + Url);
