@@ -97,7 +97,7 @@ public static class Scene
 		GameObject button = Button(name, title, title, function, 0f, y);
 		StartButtonType sbt = Add<StartButtonType>(button);
 		sbt.type = type;
-		sbt.text = Label("Label", button, type.ToString());
+		sbt.text = Label("Label " + type, button, type.ToString());
 		sbt.sprite = Sprite<UISprite>("Sprite New", button, "new");
 	}
 }
