@@ -85,4 +85,16 @@ public class NormalModeTests : GameTest
 		Assert.DoesNotContain("BonusEF2", Screen);
 		Assert.Equal(elapsed, Game.getElapsedTime(), 3);
 	}
+
+	[Fact]
+	public void TheRankClassFollowsTheWholeSecondsLeftAndTheStageType()
+	{
+		Assert.Equal("Trainee", Game.getRankingClass(0));
+		Assert.Equal("Marshal", Game.getRankingClass(305));
+		Assert.Equal("Laser Legend", Game.getRankingClass(511));
+		Game.p_StageType = 2;
+		Assert.Equal("Hard Trainee", Game.getRankingClass(29));
+		Game.p_StageType = 3;
+		Assert.Equal("Tag Laser Legend", Game.getRankingClass(600));
+	}
 }
