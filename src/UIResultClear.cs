@@ -250,7 +250,7 @@ public class UIResultClear : UIRetryMenuBase
 		}
 		else
 		{
-			// With no prompt, retry runs in drawing or auto-tag mode, and in tag mode only on the
+			// With no prompt, retry runs in main or auto-tag mode, and in tag mode only on the
 			// server. In any other case nothing happens here; AutoRetry covers the client.
 			if (gameBase.GamePlayMode.MainMode == Singleton<gameBase>.GetInstance().GameMode ||
 			    gameBase.GamePlayMode.AutoTagPlay == Singleton<gameBase>.GetInstance().GameMode)
