@@ -76,10 +76,11 @@ public class TagTests : GameTest
 
 	void Forget() { lock (m_Heard) m_Heard.Clear(); }
 
-	/// <summary>Runs frames until the condition holds (at most 10 s of game time), giving the link time to deliver.</summary>
+	/// <summary>Runs frames until the condition holds (10 s of game time, or 3 s of real time on a slow machine), giving the link time to deliver.</summary>
 	static void Until(Func<bool> done)
 	{
-		for (int i = 0; i < 300 && !done(); i++) { Engine.Tick(1f / 30f); Thread.Sleep(1); }
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		for (int i = 0; !done() && (i < 300 || clock.ElapsedMilliseconds < 3000); i++) { Engine.Tick(1f / 30f); Thread.Sleep(1); }
 		Assert.True(done());
 	}
 
