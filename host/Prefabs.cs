@@ -54,21 +54,33 @@ public static class Prefabs
 			}
 	}
 
-	/// <summary>A block: BlockControll, the moving part with its Animation, and the sprite the laser hits.</summary>
+	/// <summary>A block: a chip whose sprite the laser hits, with its BlockParams.</summary>
 	public static void Block(GameObject go, float width, float height)
+	{
+		GameObject sprite = HitSprite(Chip(go, width, height), width, height);
+		sprite.GetComponent<UISprite>().spriteName = "block";
+		Add<BlockParams>(sprite).RootObj = go;
+	}
+
+	/// <summary>A map chip's BlockControll and its moving part with the Animation; returns the moving part.</summary>
+	public static GameObject Chip(GameObject go, float width, float height)
 	{
 		BlockControll bc = Add<BlockControll>(go);
 		bc.Width = width; bc.Height = height; bc.MoveSpeed = 1f;
-		GameObject move = Obj("Move", go);
-		Add<Animation>(move).clip = new AnimationClip { name = go.name + "_move" };
-		bc.moveBlock = move;
+		bc.moveBlock = Obj("Move", go);
+		Add<Animation>(bc.moveBlock).clip = new AnimationClip { name = go.name + "_move" };
+		return bc.moveBlock;
+	}
+
+	/// <summary>A sprite the laser hits, with the box that BlockControll.AddCollider makes: from its top-left corner, 100 deep.</summary>
+	public static GameObject HitSprite(GameObject move, float width, float height)
+	{
 		GameObject sprite = Obj("Sprite", move, 0f, 0f, 0f, width, height);
-		Add<UISprite>(sprite).spriteName = "block";
-		// The same box that BlockControll.AddCollider makes: from the sprite's top-left corner, 100 deep.
+		Add<UISprite>(sprite);
 		BoxCollider box = Add<BoxCollider>(sprite);
 		box.center = new Vector3(0.5f, -0.5f, 50f);
 		box.size = new Vector3(1f, 1f, 100f);
-		Add<BlockParams>(sprite).RootObj = go;
+		return sprite;
 	}
 
 	/// <summary>A placeholder layout: two blocks in rows 1-2 and 4-5, above and below the laser's row (row 3).</summary>

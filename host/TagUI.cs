@@ -146,9 +146,7 @@ public static class TagUI
 	/// <summary>A button whose caption the game's MessageHelper fills from the common messages.</summary>
 	static void MessageButton(string name, GameObject parent, GameObject target, string function, string id, float y)
 	{
-		MessageHelper m = Add<MessageHelper>(Button(name, parent, target, function, 0f, y, ""));
-		Set(m, "m_Mesage_ID", id);
-		Set(m, "m_CommonMessage", true);
+		AddMessage(Button(name, parent, target, function, 0f, y, ""), id);
 	}
 
 	static GateDestroy.GateSet Gate(GameObject parent, string player, float y)
@@ -160,32 +158,17 @@ public static class TagUI
 		};
 	}
 
-	/// <summary>A chip's block: BlockControll and the moving part with its Animation.</summary>
-	static GameObject Chip(GameObject go)
-	{
-		BlockControll bc = Add<BlockControll>(go);
-		bc.Width = 128f; bc.Height = 128f; bc.MoveSpeed = 1f;
-		bc.moveBlock = Obj("Move", go);
-		Add<Animation>(bc.moveBlock).clip = new AnimationClip { name = go.name + "_move" };
-		return bc.moveBlock;
-	}
-
 	/// <summary>A target in the chip, on the lane at the chip's offset y (tag mode gives it its deep box).</summary>
 	static void ChipTarget(GameObject go, float y)
 	{
-		GameObject target = Obj("Target", Chip(go), 64f, y, 1f, 64f, 64f);
+		GameObject target = Obj("Target", Prefabs.Chip(go, 128f, 128f), 64f, y, 1f, 64f, 64f);
 		Add<UISprite>(target).spriteName = "target";
 		Add<Target>(target).RootObj = go;
 	}
 
 	static void UnlockBlock(GameObject go, BarrierController.BarrierType type)
 	{
-		GameObject block = Obj("Sprite", Chip(go), 0f, 0f, 0f, 128f, 128f);
-		Add<UISprite>(block);
-		BoxCollider box = Add<BoxCollider>(block);
-		box.center = new Vector3(0.5f, -0.5f, 50f);
-		box.size = new Vector3(1f, 1f, 100f);
-		BarrierDestroyObject unlock = Add<BarrierDestroyObject>(block);
+		BarrierDestroyObject unlock = Add<BarrierDestroyObject>(Prefabs.HitSprite(Prefabs.Chip(go, 128f, 128f), 128f, 128f));
 		unlock.RootObj = go;
 		unlock.type = type;
 	}

@@ -12,44 +12,17 @@ public static class App
 	private static RankingController	m_Ranking		= null;
 	private static ApplicationManager	m_State			= null;
 
-	public static UIManager UI
-	{
-		get{
-			if( m_UI == null ) m_UI = UnityEngine.Object.FindObjectOfType<UIManager>();
-			return m_UI;
-		}
-	}
+	public static UIManager UI					{ get{ return Found( ref m_UI ); } }
+	public static SoundManager Sound			{ get{ return Found( ref m_Sound ); } }
+	public static GameControllerBase GameControl	{ get{ return Found( ref m_GameControl ); } }
+	public static RankingController Ranking		{ get{ return Found( ref m_Ranking ); } }
+	public static ApplicationManager State		{ get{ return Found( ref m_State ); } }
 
-	public static SoundManager Sound
+	//! The scene's one T, looked up again once the kept one is gone.
+	private static T Found<T>( ref T kept ) where T : UnityEngine.Object
 	{
-		get{
-			if( m_Sound == null ) m_Sound = UnityEngine.Object.FindObjectOfType<SoundManager>();
-			return m_Sound;
-		}
-	}
-
-	public static GameControllerBase GameControl
-	{
-		get{
-			if( m_GameControl == null ) m_GameControl = UnityEngine.Object.FindObjectOfType<GameControllerBase>();
-			return m_GameControl;
-		}
-	}
-
-	public static RankingController Ranking
-	{
-		get{
-			if( m_Ranking == null ) m_Ranking = UnityEngine.Object.FindObjectOfType<RankingController>();
-			return m_Ranking;
-		}
-	}
-
-	public static ApplicationManager State
-	{
-		get{
-			if( m_State == null ) m_State = UnityEngine.Object.FindObjectOfType<ApplicationManager>();
-			return m_State;
-		}
+		if( kept == null ) kept = UnityEngine.Object.FindObjectOfType<T>();
+		return kept;
 	}
 
 	//! Web view on its own object; destroy that object to close it.

@@ -97,15 +97,21 @@ public class TagTests : GameTest
 		Until(() => Heard("GameStart:"));
 	}
 
-	/// <summary>Title, tag menu, 2P's search finds the peer's room; the host's GameStart starts the game.</summary>
-	void StartAsGuest()
+	/// <summary>Title, tag menu, 2P's page: search for a room.</summary>
+	void Search()
 	{
-		HostRoom();
 		Tap("Button Tag");
 		Run(1f);
 		Tap("Button 2P");
 		Run(1f);
 		Tap("Button Search");
+	}
+
+	/// <summary>Title, tag menu, 2P's search finds the peer's room; the host's GameStart starts the game.</summary>
+	void StartAsGuest()
+	{
+		HostRoom();
+		Search();
 		Accept();
 		Until(() => Screen.Contains("Label TAG_CLIENT_CONNECTED_01: Waiting for the host to start."));
 		Send("GameStart:");
@@ -143,20 +149,12 @@ public class TagTests : GameTest
 	[Fact]
 	public void GuestFindsNoRoomThenJoinsOneClosesItAndJoinsAgainToStartWithTheHost()
 	{
-		Tap("Button Tag");
-		Run(1f);
-		Tap("Button 2P");
-		Run(1f);
-		Tap("Button Search");
+		Search();
 		Until(() => Screen.Contains("Label CONNECT_ERROR_SUB: Could not connect to your partner."));
 		Tap("Button Close");
 		Run(1f);
 		HostRoom();
-		Tap("Button Tag");
-		Run(1f);
-		Tap("Button 2P");
-		Run(1f);
-		Tap("Button Search");
+		Search();
 		Accept();
 		Until(() => Screen.Contains("Label TAG_CLIENT_CONNECTED_00: Connected!"));
 		Tap("Button Close");

@@ -225,8 +225,10 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			string first = name.TrimStart('/').Split('/')[0];
-			string rest = name.TrimStart('/').Length > first.Length ? name.TrimStart('/').Substring(first.Length + 1) : null;
+			string path = name.TrimStart('/');
+			int slash = path.IndexOf('/');
+			string first = slash < 0 ? path : path.Substring(0, slash);
+			string rest = slash < 0 ? null : path.Substring(slash + 1);
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (go.name != first || !go.activeInHierarchy) continue;
