@@ -27,30 +27,41 @@ public static class Native
 		Console.WriteLine("Native.ShowMessage " + title + " | " + message + " | [" + buttonCaption + "]");
 	}
 
-	// No package is installed on this phone.
+	// LINE is installed on this phone and Google+ is available; sign-in succeeds. Tests may set any of these false.
+	public static bool LineInstalled = true;
+	public static bool GooglePlusEnabled = true;
+	public static bool GooglePlusSignInSucceeds = true;
+	// Whether the user has signed in to Google+; tests may set it back.
+	public static bool GooglePlusSignedIn = false;
+
+	private const string LinePackage = "jp.naver.line.android";
+
 	public static bool checkInstallPackage(string packageName)
 	{
-		Console.WriteLine("Native.checkInstallPackage " + packageName + " False");
-		return false;
+		bool installed = LineInstalled && packageName == LinePackage;
+		Console.WriteLine("Native.checkInstallPackage " + packageName + " " + installed);
+		return installed;
 	}
 
 	public static bool isEnableGooglePlus()
 	{
-		Console.WriteLine("Native.isEnableGooglePlus False");
-		return false;
+		Console.WriteLine("Native.isEnableGooglePlus " + GooglePlusEnabled);
+		return GooglePlusEnabled;
 	}
 
 	public static bool isConnectedGooglePlus()
 	{
-		Console.WriteLine("Native.isConnectedGooglePlus False");
-		return false;
+		Console.WriteLine("Native.isConnectedGooglePlus " + GooglePlusSignedIn);
+		return GooglePlusSignedIn;
 	}
 
-	// Sign-in fails: OnFailedSigninGooglePlus is sent to every active object with a component that has it.
+	// Signs in, or fails when tests say so: OnSuccessSigninGooglePlus or OnFailedSigninGooglePlus is sent to every
+	// active object with a component that has it.
 	public static void signInGooglePlus()
 	{
-		Console.WriteLine("Native.signInGooglePlus failed");
-		const string answer = "OnFailedSigninGooglePlus";
+		GooglePlusSignedIn = GooglePlusSignInSucceeds;
+		Console.WriteLine("Native.signInGooglePlus " + (GooglePlusSignedIn ? "signed in" : "failed"));
+		string answer = GooglePlusSignedIn ? "OnSuccessSigninGooglePlus" : "OnFailedSigninGooglePlus";
 		List<GameObject> receivers = new List<GameObject>();
 		foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
 		{

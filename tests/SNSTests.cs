@@ -8,18 +8,12 @@ public class SNSTests : GameTest
 
 	public override void Dispose()
 	{
-		Native.Connected = true;
+		Native.Connected = Native.LineInstalled = Native.GooglePlusEnabled = Native.GooglePlusSignInSucceeds = true;
+		Native.GooglePlusSignedIn = false;
 		base.Dispose();
 	}
 
-	/// <summary>What a hidden button of the SNS menu sends when it is shown and tapped.</summary>
-	static void Press(string function)
-	{
-		App.UI.SNSMenu.SendMessage(function);
-		Engine.Tick(1f / 30f);
-	}
-
-	/// <summary>Opens the menu with the button, posts on each SNS, is refused by Google+, signs in after all, and closes.</summary>
+	/// <summary>Opens the menu with the button, posts on each SNS (signing in to Google+ first), and closes.</summary>
 	void Share(string open, string twitter, string line, string facebook, string googlePlus)
 	{
 		Tap(open);
@@ -27,21 +21,15 @@ public class SNSTests : GameTest
 		Assert.InRange(scale.localScale.x, 0.1f, 0.5f);
 		Run(0.5f);
 		Assert.Equal(1f, scale.localScale.x);
-		Assert.Null(Commands.Find("Button LINE"));
-		Assert.Null(Commands.Find("Button GooglePlus"));
-		Assert.NotNull(Commands.Find("Button Facebook"));
 		Tap("Button Twitter");
 		Assert.Contains("Native.postTwitter " + twitter + "\n", Output);
-		Press("OnPushLine");
+		Tap("Button LINE");
 		Assert.Contains("Native.postLine " + line + "\n", Output);
 		Tap("Button Facebook");
 		Assert.Contains("Native.postFacebook " + Url + " | Laser Time Attack | " + facebook + " | \n", Output);
-		Press("OnPushGooglePlus");
-		Assert.Contains("Native.signInGooglePlus failed", Output);
-		Assert.False(App.UI.SNSMenu.ButtonLock);
-		Assert.DoesNotContain("Native.postGooglePlus", Output);
-		// Had the sign-in succeeded: the general mode opens the Google+ screen, the result mode shares at once.
-		App.UI.SNSMenu.SendMessage("OnSuccessSigninGooglePlus");
+		Tap("Button GooglePlus");
+		Assert.Contains("Native.signInGooglePlus signed in", Output);
+		// The general mode opens the Google+ screen, the result mode shares at once.
 		if (Commands.Find("Panel GooglePlus") != null) Tap("Panel GooglePlus/Button Share");
 		Assert.Contains("Native.postGooglePlus " + googlePlus + "\n", Output);
 		Assert.Null(Commands.Find("Panel GooglePlus"));
@@ -50,6 +38,21 @@ public class SNSTests : GameTest
 		Assert.True(scale.localScale.x < 1f && App.UI.SNSMenu.gameObject.activeSelf);
 		Run(0.3f);
 		Assert.False(App.UI.SNSMenu.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void PhoneWithoutLineOrGooglePlusHidesThemAndARefusedSignInPostsNothing()
+	{
+		Native.LineInstalled = Native.GooglePlusEnabled = Native.GooglePlusSignInSucceeds = false;
+		Tap("Button Share");
+		Assert.Null(Commands.Find("Button LINE"));
+		Assert.Null(Commands.Find("Button GooglePlus"));
+		Assert.NotNull(Commands.Find("Button Facebook"));
+		App.UI.SNSMenu.SendMessage("OnPushGooglePlus");	// as the button would, were it shown
+		Assert.Contains("Native.signInGooglePlus failed", Output);
+		Assert.False(App.UI.SNSMenu.ButtonLock);
+		Assert.Null(Commands.Find("Panel GooglePlus"));
+		Assert.DoesNotContain("Native.postGooglePlus", Output);
 	}
 
 	[Fact]
