@@ -29,6 +29,10 @@ public class MessageHelper : MonoBehaviour {
 					// there.
 					Message.Common_msg id = (Message.Common_msg)Enum.Parse(typeof(Message.Common_msg), m_Mesage_ID);
 					
+					if( App.UI == null ) {
+						yield return null;
+						continue;
+					}
 					String ret = App.UI.GetCommonMessage( id );
 					if( string.IsNullOrEmpty( ret ) == false )
 					{
@@ -42,6 +46,7 @@ public class MessageHelper : MonoBehaviour {
 
 					if( App.UI == null ) {
 						yield return new WaitForSeconds( 0.01f );
+						continue;
 					}
 
 					String ret = App.UI.GetGameMessage( id );

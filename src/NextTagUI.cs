@@ -20,7 +20,6 @@ public class NextTagUI : MonoBehaviour {
 	void OnDestroy()
 	{
 		// Dialogs that are not listed below cancel the search on the parent panel when destroyed.
-		onPushButton = true;
 		//プレファブが直接親に附属しているいない時
 		if(transform.parent.gameObject == null)return;
 		//ぷれファブが、接統エラーの時
@@ -57,6 +56,7 @@ public class NextTagUI : MonoBehaviour {
 	}
 
 	public void Close(){
+		onPushButton = true;
 		GetComponent<CloseTagUI>().CloseMoving();
 
 		TweenPosition panelTween = GetComponent<TweenPosition>();

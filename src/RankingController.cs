@@ -245,7 +245,7 @@ public class RankingController : MonoBehaviour
 				List<RankingData> weekly_list = new List<RankingData>();
 				m_JSONRankingData = new JSONObject(www.text);
 				rankingDataField = m_JSONRankingData.GetField("rankingData");
-				ranking_status = (m_JSONRankingData.GetField("status").b == true) && rankingDataField.keys.Contains("rankingData");
+				ranking_status = www.error == null && (m_JSONRankingData.GetField("status").b == true) && rankingDataField.keys.Contains("rankingData");
 				
 				//===データが正しく取得できていたら順位を上書きする===//
 				if(ranking_status)
@@ -253,7 +253,7 @@ public class RankingController : MonoBehaviour
 					in_rankingData = rankingDataField.GetField("rankingData");
 
 					//===自分の順位が10位以内だったら、セーブデータを更新します===//
-					int weekly_my_rank = System.Convert.ToInt32(rankingDataField.GetField("userRanking").n);
+					int weekly_my_rank = rankingDataField.keys.Contains("userRanking") ? System.Convert.ToInt32(rankingDataField.GetField("userRanking").n) : 0;
 					if(0 < weekly_my_rank && weekly_my_rank <= 10)
 					{
 						SaveData.TRACK_RECORD track_record_temp = (SaveData.TRACK_RECORD)weekly_my_rank;

@@ -137,6 +137,9 @@ public class TagHuman : Human
                 // With nothing behind the barrier the shot counts as a miss; the barrier's counter
                 // change has already been undone.
                 if (hit.transform == null) return false;
+                // Something is behind it, so the counters are raised again for what the ray hits now.
+                ServerInfo.ServerData.BlockHitInc();
+                ClientInfo.ClientData.PerfectClearInc();
             }
 
             objName = hit.transform.gameObject.name;

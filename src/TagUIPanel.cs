@@ -28,8 +28,7 @@ public class TagUIPanel : MonoBehaviour {
     /// </summary>
     float serachTimer = 0;
     /// <summary>
-    /// If no BluetoothManager exists, OnBluetooth is skipped, but Start still calls it without a
-    /// null check.
+    /// If no BluetoothManager exists, OnBluetooth and the thread stop in Start are skipped.
     /// </summary>
     void Awake()
     {
@@ -44,6 +43,7 @@ public class TagUIPanel : MonoBehaviour {
     void Start()
     {
         //次のゲームを始めるまでにBluetooth初期化スレッドを終了させておきたいのでここで開始する
+        if (Singleton<BluetoothManager>.GetInstance() == null) return;
         Singleton<BluetoothManager>.GetInstance().TurnOffBluetoothThread();
     }
 
@@ -113,7 +113,7 @@ public class TagUIPanel : MonoBehaviour {
     {
         // Calls within about 2 s of a previous search are ignored, so repeated taps do not start
         // more server searches.
-        if(serachTimer > 0.1f)
+        if(serachTimer > 0f)
         {
             return;
         }

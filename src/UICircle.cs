@@ -22,7 +22,7 @@ public class UICircle : EX2D_EventBase {
     /// These are per-slot offsets for up to three buttons; a fourth object in circleObjects would
     /// index past this array.
     /// </summary>
-    float[] testDeleta = { 0, 90, -90 };
+    float[] testDeleta = { 0, Mathf.PI * 2 / 3, -Mathf.PI * 2 / 3 };
     float theta = 0;
 
     ButtonType butttonType = ButtonType.Front;

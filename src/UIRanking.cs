@@ -50,7 +50,7 @@ public class UIRanking : UIController {
 		App.UI.FadeIn( OnCompleteFade );
 		Native.TrackPageView("/Ranking");
         // A saved point of -1 means there is nothing to send for that mode.
-        if( SaveData.SystemSaveData.CurrentRankingPoint[ 0 ] != -1 && CustomSaveData.save_field.hardStage != 0 ) {
+        if( SaveData.SystemSaveData.CurrentRankingPoint[ 0 ] != -1 ) {
             App.Ranking.sendData( (int)RankingViewState.Normal );
         }
         // Sends run one at a time: the hard score waits for the normal send, and the fetch waits

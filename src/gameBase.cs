@@ -546,10 +546,9 @@ public class gameBase : Singleton<gameBase> {
     /// 各モードのコントローラを呼び出しくれるプレイヤー
     /// </summary>
     private void ModeControllerInit() {
-        // Tag mode is enum value 1, so the server gets index 1 (ServerModeController) and the
-        // client index 2 (ClientModeController). AutoTagPlay (2) would give 2 for a server and 3
-        // for a client, and index 3 is the null yielded at the end of the sequence.
-        int modeNum = (int)GameMode + ((ServerInfo.ServerCommon.IsServer) ? 0 : 1);
+        // Both tag modes count from TagMode (enum value 1), so the server gets index 1
+        // (ServerModeController) and the client index 2 (ClientModeController).
+        int modeNum = (int)GamePlayMode.TagMode + ((ServerInfo.ServerCommon.IsServer) ? 0 : 1);
         if (GameMode == GamePlayMode.MainMode) {
             // Main mode always uses the base controller at index 0, whatever the Bluetooth role.
             modeNum = 0;

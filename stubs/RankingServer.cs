@@ -89,7 +89,10 @@ public class RankingServer
 		var rows = new Dictionary<string, object>();
 		for (int i = 0; i < order.Count && i < int.Parse(form["limit"]); i++)
 			rows[(i + 1).ToString()] = new { userName = order[i].Name, score = order[i].Score, data = order[i].Data };
+		// userRanking is left out for a user key with no entry.
+		var data = new Dictionary<string, object> { ["rankingData"] = rows };
 		int userRanking = order.FindIndex(x => x.Key == form["user_key"]) + 1;
-		return new { status = true, rankingData = new { rankingData = rows, userRanking = userRanking } };
+		if (userRanking > 0) data["userRanking"] = userRanking;
+		return new { status = true, rankingData = data };
 	}
 }

@@ -231,11 +231,12 @@ namespace ServerInfo
 				return;
 			}
 
+			bool repeated = ServerData.ClientStageStartOK == ServerData.FlagOn;
 			ServerInfo.StageSyncStart.ClientWaittingStart();
 
 			// On a repeated message only this send runs, so the client is notified again each
 			// time.
-			ServerInfo.ServerSend.SendMessageStageStartToClient();
+			if ( repeated ) ServerInfo.ServerSend.SendMessageStageStartToClient();
 		}
 
 		public static void ReceiveBarrierDestroy( string message )
