@@ -54,6 +54,18 @@ public class FoundationTests : GameTest
 	}
 
 	[Fact]
+	public void MessageLabelsStartedBeforeTheUIManagerAreFilledOnceItExists()
+	{
+		UILabel common = Layout.MessageLabel("Common", null, "RANKING");
+		UILabel game = Layout.MessageLabel("Game", null, "SECONDS", false);
+		Engine.Run(0.5f);
+		Assert.Equal("", common.text + game.text);
+		new GameObject("UIManager").AddComponent<UIManager>();
+		Engine.Run(0.5f);
+		Assert.Equal("Ranking sec", common.text + " " + game.text);
+	}
+
+	[Fact]
 	public void SaveDataRoundTripsThroughThePrefsFileAndDefaultsStayWithoutIt()
 	{
 		CustomSaveData.save_field = new CustomSaveData.SaveField();

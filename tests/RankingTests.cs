@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
@@ -21,6 +24,8 @@ public class RankingTests : GameTest
 		Register("Ace");
 		AllClear("Button Normal");
 		Assert.Contains("RankingServer: ranking 0 Ace 600, best 600", Output);
+		// The error values that a slot with no time is sent with stay as they were.
+		Assert.Equal(new[] { -1, -1 }, RankingController.ERROR_SCORE);
 		Tap("Panel Rank/Button Title");
 		Run(3f);
 		AllClear("Button Hard");
@@ -36,8 +41,8 @@ public class RankingTests : GameTest
 	{
 		SaveData.SystemSaveData.UserName = "Me";
 		SaveData.SystemSaveData.SetCurrentRankingPoint(523, 0);
+		// A normal clear with less than 30 s left: hard mode stays locked, and its ranking title secret.
 		CustomSaveData.save_field.highScoreTime = 523;
-		CustomSaveData.save_field.hardStage = 1;
 		CustomSaveData.Save();
 		Start();
 		App.Ranking.sendData2("alice", 0, 700, "Alice", "-1");
@@ -67,7 +72,7 @@ public class RankingTests : GameTest
 
 		Tap("Button Mode");
 		Answered();
-		Assert.Equal("Ranking Hard", Text("Panel Ranking/Label Title"));
+		Assert.Equal("Ranking Secret", Text("Panel Ranking/Label Title"));
 		Assert.NotNull(Commands.Find("Button Weekly/Sprite On"));
 		Assert.Equal("Eve", Text("Item_00/Label Name"));
 		Assert.Equal("30.0sec", Text("Item_00/Label Score"));
@@ -127,6 +132,42 @@ public class RankingTests : GameTest
 		AllClear("Button Normal");
 		Assert.Contains("Native.ShowMessage Network Error", Output);
 		Assert.False(App.Ranking.IsSendSuccess[0]);
+	}
+
+	[Fact]
+	public void AFailedWeeklyRequestStillShowsTheTopListAndEndsTheLoading()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		var server = new HttpListener();
+		server.Prefixes.Add(url);
+		server.Start();
+		new Thread(() =>
+		{
+			// The total term answers with one row; the weekly term fails.
+			try {
+			HttpListenerContext total = server.GetContext();
+			byte[] body = Encoding.UTF8.GetBytes("{\"status\":true,\"rankingData\":{\"rankingData\":{\"1\":{\"userName\":\"Alice\",\"score\":700,\"data\":\"-1\"}}}}");
+			total.Response.OutputStream.Write(body, 0, body.Length);
+			total.Response.Close();
+			HttpListenerContext weekly = server.GetContext();
+			weekly.Response.StatusCode = 503;
+			weekly.Response.Close();
+			} catch (HttpListenerException) { }
+		}) { IsBackground = true }.Start();
+		Environment.SetEnvironmentVariable("RANKING_URL", url);
+		RankingUI.StartServer();
+		Environment.SetEnvironmentVariable("RANKING_URL", null);
+		Start();
+		Tap("Button Ranking");
+		Run(0.6f);
+		Answered();
+		server.Close();
+		Assert.Contains("Native.loadingStop", Output);
+		Tap("Button Top");
+		Assert.Equal("Alice", Text("Item_00/Label Name"));
 	}
 
 	/// <summary>A name saved in an earlier run, then the game starts.</summary>

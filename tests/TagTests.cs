@@ -74,6 +74,8 @@ public class TagTests : GameTest
 
 	bool Heard(string line) { lock (m_Heard) return m_Heard.Any(l => l.StartsWith(line)); }
 
+	int Count(string line) { lock (m_Heard) return m_Heard.Count(l => l.StartsWith(line)); }
+
 	void Forget() { lock (m_Heard) m_Heard.Clear(); }
 
 	/// <summary>Runs frames until the condition holds (10 s of game time, or 3 s of real time on a slow machine), giving the link time to deliver.</summary>
@@ -144,6 +146,15 @@ public class TagTests : GameTest
 		Assert.False(TitleShown);
 		Assert.Equal(BluetoothManager.BluetoothState.Server, BluetoothManager.State);
 		Assert.NotNull(Commands.Find("Human(Tag0)(Clone)"));
+		// The guest's stage-start wait is answered once, and again when it repeats.
+		for (int i = 0; i < 2; i++)
+		{
+			Forget();
+			Send("StageSyncStart:");
+			Until(() => Heard("StageSyncStart:"));
+			Run(0.5f);
+			Assert.Equal(1, Count("StageSyncStart:"));
+		}
 	}
 
 	[Fact]
@@ -261,6 +272,15 @@ public class TagTests : GameTest
 			{
 				Send("BarrierDestroy:0");
 				Until(() => UnityEngine.Object.FindObjectsOfType<BarrierController>().Length == 1);
+				// 2P's first shot breaks its unlock block and stops at the barrier behind it; the second is a target hit.
+				Tap("Button Shot");
+				Until(() => Heard("Shot:"));
+				Run(1f);
+				Assert.Empty(UnityEngine.Object.FindObjectsOfType<BarrierController>());
+				Forget();
+				Tap("Button Shot");
+				Until(() => Heard("Shot:"));
+				Assert.True(Heard("Shot:BlockHit:"));
 			}
 			Send("StageClear:");
 			Until(() => Game.getNowStage() > stage);
