@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 2: the game's own code running on the engine stand-in, on objects made in the test (no scene).</summary>
+/// <summary>The game's own code running on the engine stand-in, on objects made in the test (no scene).</summary>
 public class FoundationTests : GameTest
 {
 	public FoundationTests() : base(build: false) { Engine.Reset(); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: game over, the pause menu, hard mode and the unlocks, the title's wheel.</summary>
+/// <summary>Game over, the pause menu, hard mode and the unlocks, the title's wheel.</summary>
 public class MenuTests : GameTest
 {
 	void StartFrom(string button)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the title, normal mode from the first shot to the all-clear result, and a shot that a block stops.</summary>
+/// <summary>The title, normal mode from the first shot to the all-clear result, and a shot that a block stops.</summary>
 public class NormalModeTests : GameTest
 {
 	/// <summary>From the title's normal button through the countdown to play.</summary>

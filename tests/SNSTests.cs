@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: sharing from the result screen and the title, and the pause menu's web views.</summary>
+/// <summary>Sharing from the result screen and the title, and the pause menu's web views.</summary>
 public class SNSTests : GameTest
 {
 	const string Url = "http://play.example/jp.example.sukimaduel";

@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 7: tag mode over the Bluetooth link. The test's scene is one device; the test plays the other itself,
+/// Tag mode over the Bluetooth link. The test's scene is one device; the test plays the other itself,
 /// as a raw TCP peer on the radio stand-in's port speaking "Kind:param" lines.
 /// </summary>
 public class TagTests : GameTest
