@@ -52,7 +52,7 @@ public class NextTagUI : MonoBehaviour {
 			yield return null;
 		}
 		Close();
-		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab(1);
+		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab((int)TagUIPanel.PrefabList.Player_1_Waitting);
 	}
 
 	public void Close(){
@@ -80,7 +80,7 @@ public class NextTagUI : MonoBehaviour {
 			yield return null;
 		}
 		Close();
-		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab(6);
+		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab((int)TagUIPanel.PrefabList.ConnectionError);
 		Singleton<BluetoothManager>.GetInstance().TurnOffBluetoothThread();
 	}
 
@@ -89,7 +89,7 @@ public class NextTagUI : MonoBehaviour {
         if (type != TagUIPanel.PrefabList.Player_1_Waitting)
             return;
 		Close();
-		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab(2);
+		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab((int)TagUIPanel.PrefabList.Player_1_Connected);
     }
 
 	public void HostGameStart(GameObject button)
@@ -110,7 +110,7 @@ public class NextTagUI : MonoBehaviour {
 		button.collider.enabled = false;
 
 		Close();
-        transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab(3);
+        transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab((int)TagUIPanel.PrefabList.Player_2_Search);
 	}
 
 	public void HostSeach()
@@ -124,7 +124,7 @@ public class NextTagUI : MonoBehaviour {
         if (type != TagUIPanel.PrefabList.Player_2_Search)
             return;
 		Close();
-        transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab(4);
+        transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab((int)TagUIPanel.PrefabList.Player_2_Connected);
 	}
 
 	public void HelpShow(GameObject button)
@@ -135,6 +135,6 @@ public class NextTagUI : MonoBehaviour {
 		button.collider.enabled = false;
 
 		Close();
-		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab(5);
+		transform.parent.gameObject.GetComponent<TagUIPanel>().CreatePrefab((int)TagUIPanel.PrefabList.HelpPage_00);
 	}
 }

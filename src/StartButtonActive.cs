@@ -179,7 +179,7 @@ public class StartButtonActive:MonoBehaviour{
         if(buttonType == ButtonType.Normal)
         {
         //ステージタイプをノーマルにする
-            Singleton<gameBase>.GetInstance().p_StageType = 1;
+            Singleton<gameBase>.GetInstance().p_StageType = ConstGame.STAGETYPE_Normal;
         //プレイモードをノーマルモードにする
             Singleton<gameBase>.GetInstance().GameMode = gameBase.GamePlayMode.MainMode;
         }
@@ -187,7 +187,7 @@ public class StartButtonActive:MonoBehaviour{
         else if(buttonType == ButtonType.Hard)
         {
         //ステージタイプをハードにする
-            Singleton<gameBase>.GetInstance().p_StageType = 2;
+            Singleton<gameBase>.GetInstance().p_StageType = ConstGame.STAGETYPE_Hard;
         //プレイモードをノーマルモードにする
             Singleton<gameBase>.GetInstance().GameMode = gameBase.GamePlayMode.MainMode;
         }
@@ -195,7 +195,7 @@ public class StartButtonActive:MonoBehaviour{
         else if(buttonType == ButtonType.Tag)
         {
         //ステージタイプをタグにする
-            Singleton<gameBase>.GetInstance().p_StageType = 3;
+            Singleton<gameBase>.GetInstance().p_StageType = ConstGame.STAGETYPE_Tag;
         //プレイモードをタグモードにする
             Singleton<gameBase>.GetInstance().GameMode = gameBase.GamePlayMode.TagMode;
         }

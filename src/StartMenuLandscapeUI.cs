@@ -40,7 +40,7 @@ public class StartMenuLandscapeUI : MonoBehaviour {
 		// The flag is set before GameStart so a repeated tap in the same frame is ignored.
 		onGameStartButton = true;
         GameStart();
-        gameBase.GetInstance().p_StageType = 1;
+        gameBase.GetInstance().p_StageType = ConstGame.STAGETYPE_Normal;
         gameBase.GetInstance().GameMode = gameBase.GamePlayMode.MainMode;
     }
 
@@ -64,7 +64,7 @@ public class StartMenuLandscapeUI : MonoBehaviour {
         else
         {
             GameStart();
-            gameBase.GetInstance().p_StageType = 2;
+            gameBase.GetInstance().p_StageType = ConstGame.STAGETYPE_Hard;
             gameBase.GetInstance().GameMode = gameBase.GamePlayMode.MainMode;
         }
     }
@@ -96,7 +96,7 @@ public class StartMenuLandscapeUI : MonoBehaviour {
                 GetComponent<CreateTagUI>().CreateThanks();
             }
             GetComponent<CreateTagUI>().CreateTagMenu();
-            gameBase.GetInstance().p_StageType = 3;
+            gameBase.GetInstance().p_StageType = ConstGame.STAGETYPE_Tag;
             gameBase.GetInstance().GameMode = gameBase.GamePlayMode.TagMode;
 
             // Saving here writes the END state so the thank-you popup does not come back on the

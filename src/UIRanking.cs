@@ -34,7 +34,7 @@ public class UIRanking : UIController {
 	/// Indexed by SaveData.SystemSaveData.TrackRecord; entries are never assigned here, so the null
 	/// check in UpdateRanking skips them.
 	/// </summary>
-	GameObject[] m_MyTrackRecords = new GameObject[11];
+	GameObject[] m_MyTrackRecords = new GameObject[(int)SaveData.TRACK_RECORD.MAX_NUM];
 
 	protected override void OnEnter() {
 		m_WeeklyButton.SetActiveButton(true);
@@ -64,7 +64,7 @@ public class UIRanking : UIController {
             yield return null;
         }
         if(SaveData.SystemSaveData.CurrentRankingPoint[1] != -1 && CustomSaveData.save_field.tagStage > 0) {
-            App.Ranking.sendData(1);
+            App.Ranking.sendData((int)RankingViewState.Hard);
         }
         StartCoroutine( StartGetRankingData() );
     }
@@ -163,7 +163,7 @@ public class UIRanking : UIController {
             score = string.Format("{0,0:0.0}", time) + App.UI.GetGameMessage(Message.Game_msg.SECONDS);
         }
         m_MyHighScoreLabel.text = colorString + score + "[-]";
-		if( (int)SaveData.SystemSaveData.TrackRecord > -1 && (int)SaveData.SystemSaveData.TrackRecord < 11 && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null ) {
+		if( (int)SaveData.SystemSaveData.TrackRecord > (int)SaveData.TRACK_RECORD.NONE && (int)SaveData.SystemSaveData.TrackRecord < (int)SaveData.TRACK_RECORD.MAX_NUM && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null ) {
 			NGUITools.SetActive(m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord], true);
 		}
 		// A fresh update always shows the weekly list, matching the weekly tab set in OnEnter.

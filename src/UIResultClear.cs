@@ -285,11 +285,11 @@ public class UIResultClear : UIRetryMenuBase
 		var ranking_id = -1;
 		// Stage type 1 maps to time attack and 2 to time limit. Any other type returns before
 		// action, so no transition runs.
-		if (1 == Singleton<gameBase>.GetInstance().p_StageType)
+		if (ConstGame.STAGETYPE_Normal == Singleton<gameBase>.GetInstance().p_StageType)
 		{
 			ranking_id = (int)RankingController.MESSAGE_TYPE.RANKING_TIMEATTACK;
 		}
-		else if (2 == Singleton<gameBase>.GetInstance().p_StageType)
+		else if (ConstGame.STAGETYPE_Hard == Singleton<gameBase>.GetInstance().p_StageType)
 		{
 			ranking_id = (int)RankingController.MESSAGE_TYPE.RANKING_TIMELIMIT;
 		}

@@ -313,7 +313,7 @@ public class gameBase : Singleton<gameBase> {
     public int getStageLimit() {
         // Main mode has 30 stages and every other mode has 20. The stage arrays and lights are
         // sized from this value.
-        return playMode == GamePlayMode.MainMode ? 30 : 20;
+        return playMode == GamePlayMode.MainMode ? ConstGame.STAGE_LIMIT : ConstGame.STAGE_TAG_LIMIT;
     }
 
     /// <summary>
@@ -326,7 +326,7 @@ public class gameBase : Singleton<gameBase> {
         return STAGE;
     }
 
-    private int STAGE_TYPE = 1;
+    private int STAGE_TYPE = ConstGame.STAGETYPE_Normal;
 
     public int p_StageType {
         set {
@@ -364,7 +364,7 @@ public class gameBase : Singleton<gameBase> {
     /// </summary>
     /// <returns>プレハブの保存場所</returns>
     public String getRootDir() {
-        return "prefabs/";
+        return ConstGame.PREFABS_ROOTDIR;
     }
 
     /// <summary>
@@ -609,7 +609,7 @@ public class gameBase : Singleton<gameBase> {
 
 
         // Shows the full 60 s before the first tick; setElapsedtime(0) below rewrites it.
-        TimeText.text = (60.0f).ToString() + ".0";
+        TimeText.text = ConstGame.LIMIT_TIME.ToString() + ".0";
         setElapsedtime(0);
 
         // ステージクリア時のチカチカと、赤画面を無くす
@@ -645,7 +645,7 @@ public class gameBase : Singleton<gameBase> {
 
         ResetGame();
 
-        if (p_StageType == 1 || p_StageType == 2) {
+        if (p_StageType == ConstGame.STAGETYPE_Normal || p_StageType == ConstGame.STAGETYPE_Hard) {
             CustomSaveData.Load();
             // Only stage types 1 and 2 are counted; tag play (type 3) is not.
             CustomSaveData.save_field.gameCount[p_StageType - 1]++;
@@ -1016,7 +1016,7 @@ public class gameBase : Singleton<gameBase> {
 
         BonusDisp();
 
-        string typeKind = (p_StageType == 1 ? "N" :"H");
+        string typeKind = (p_StageType == ConstGame.STAGETYPE_Normal ? "N" :"H");
         // Every stage type other than 1 is reported as "H". The stage number is zero-padded, so
         // stage 5 is reported as "05".
         Native.TrackPageView("/Stage-" + typeKind + "/" + getNowStage().ToString("00") + "/" + getShotCountOnStage().ToString());
@@ -1165,7 +1165,7 @@ public class gameBase : Singleton<gameBase> {
                 TimeRecovery(1.0f);
 
                 // サーバなら
-                if(STAGE == 20) {
+                if(STAGE == ConstGame.STAGE_TAG_LIMIT) {
                     // The elapsed time is sent with one decimal, as "F1".
                     BluetoothManager.ServerSendBluetoothMessage(BluetoothManager.BluetoothMessage.Time,
                             getElapsedTime().ToString("F1")); 
@@ -1212,7 +1212,7 @@ public class gameBase : Singleton<gameBase> {
 
             Vector3 pos = new Vector3(0f, 64f, -5f);
             // Tag play clears without an unlock effect and also removes the human.
-            if(STAGE_TYPE == 3) {
+            if(STAGE_TYPE == ConstGame.STAGETYPE_Tag) {
                 PlayEffect(new Vector3(0f, -130f, -5f), "AllClearRunTag");
                 // 人間を削除
                 Singleton<HumanController>.GetInstance().DestroyHuman();
@@ -1220,14 +1220,14 @@ public class gameBase : Singleton<gameBase> {
                 PlayEffect(pos, "AllClearRun");
 
                 CustomSaveData.Load();
-                if (STAGE_TYPE == 1) {
+                if (STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
                     // The Hard release effect only plays when remaining time is above 29.99 s and
                     // hard mode is not yet unlocked. The unlock itself is saved later, in
                     // AppUI_ResultInit.
                     if (CustomSaveData.save_field.hardStage == 0 && getLeastTime() > 29.99f) {
                         PlayEffect(new Vector3(0f, 0f, -50f), "ModeRelease(Hard)");
                     }
-                } else if (STAGE_TYPE == 2) {
+                } else if (STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
                     if (CustomSaveData.save_field.tagStage == 0) {
                         PlayEffect(new Vector3(0f, 0f, -50f), "ModeRelease(Tag)");
                     }
@@ -1236,11 +1236,11 @@ public class gameBase : Singleton<gameBase> {
 
 
             /* 音楽停止 */
-            if (STAGE_TYPE == 3) {
+            if (STAGE_TYPE == ConstGame.STAGETYPE_Tag) {
                 App.Sound.StopBGM("GAME_00", 1.5f);
-            } else if (STAGE_TYPE == 2) {
+            } else if (STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
                 App.Sound.StopBGM("HARD_GAME", 1.5f);
-            } else if (STAGE_TYPE == 1) {
+            } else if (STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
                 App.Sound.StopBGM("NORMAL_GAME", 1.5f);
             }
 
@@ -1576,13 +1576,13 @@ public class gameBase : Singleton<gameBase> {
 
         MapChip_Obj__MapInit(1);
 
-        if (STAGE_TYPE == 1) {
+        if (STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
             App.Sound.PauseBGM("NORMAL_GAME", false);
             App.Sound.PlayBGM("NORMAL_GAME");
-        }else if (STAGE_TYPE == 2) {
+        }else if (STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
             App.Sound.PauseBGM("HARD_GAME", false);
             App.Sound.PlayBGM("HARD_GAME");
-        } else if (STAGE_TYPE == 3) {
+        } else if (STAGE_TYPE == ConstGame.STAGETYPE_Tag) {
             App.Sound.PauseBGM("GAME_00", false);
             App.Sound.PlayBGM("GAME_00");
         }
@@ -1669,11 +1669,11 @@ public class gameBase : Singleton<gameBase> {
     /// </summary>
     public void EndGame() {
 
-        if(STAGE_TYPE == 3) {
+        if(STAGE_TYPE == ConstGame.STAGETYPE_Tag) {
             App.Sound.StopBGM("GAME_00", 0.5f);
-        }else if(STAGE_TYPE == 2) {
+        }else if(STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
             App.Sound.StopBGM("HARD_GAME", 0.5f);
-        }else if(STAGE_TYPE == 1) {
+        }else if(STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
             App.Sound.StopBGM("NORMAL_GAME", 0.5f);
         }
 
@@ -1726,11 +1726,11 @@ public class gameBase : Singleton<gameBase> {
 
         TimeText.text = "0";
 
-        if (STAGE_TYPE == 3) {
+        if (STAGE_TYPE == ConstGame.STAGETYPE_Tag) {
             App.Sound.StopBGM("GAME_00",0.5f);
-        } else if (STAGE_TYPE == 2) {
+        } else if (STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
             App.Sound.StopBGM("HARD_GAME",0.5f);
-        } else if (STAGE_TYPE == 1) {
+        } else if (STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
             App.Sound.StopBGM("NORMAL_GAME",0.5f);
         }
 
@@ -1775,9 +1775,9 @@ public class gameBase : Singleton<gameBase> {
             App.Sound.PlaySE("OK",0.6f);
 
             // Stage type 3 BGM is not paused here.
-            if (STAGE_TYPE == 1) {
+            if (STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
                 App.Sound.PauseBGM("NORMAL_GAME", true);
-            }else if (STAGE_TYPE == 2) {
+            }else if (STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
                 App.Sound.PauseBGM("HARD_GAME", true);
             }
 
@@ -1788,9 +1788,9 @@ public class gameBase : Singleton<gameBase> {
             UIButton.GetComponent<BoxCollider>().enabled = true;
             App.Sound.PlaySE("CANCEL", 0.6f);
 
-            if (STAGE_TYPE == 1) {
+            if (STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
                 App.Sound.PauseBGM("NORMAL_GAME", false);
-            } else if (STAGE_TYPE == 2) {
+            } else if (STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
                 App.Sound.PauseBGM("HARD_GAME", false);
             }
 
@@ -1983,7 +1983,7 @@ public class gameBase : Singleton<gameBase> {
     /// </summary>
     /// <returns>ゲームを止めるまでの最大秒数</returns>
     public float getLimitTime() {
-        return 60f;
+        return ConstGame.LIMIT_TIME;
     }
 
     /// <summary>
@@ -2194,7 +2194,7 @@ public class gameBase : Singleton<gameBase> {
         string bestScore = _score;
         
         switch (STAGE_TYPE) {
-            case 1:
+            case ConstGame.STAGETYPE_Normal:
                 saveScore = CustomSaveData.save_field.highScoreTime;
                 // Higher is better, since the score is remaining time. A tie does not count as an
                 // update.
@@ -2210,7 +2210,7 @@ public class gameBase : Singleton<gameBase> {
                 }
                 break;
 
-            case 2:
+            case ConstGame.STAGETYPE_Hard:
                 saveScore = CustomSaveData.save_field.hardHighScoreTime;
                 if (saveScore < new_score) {
                     CustomSaveData.save_field.hardHighScoreTime = new_score;
@@ -2225,7 +2225,7 @@ public class gameBase : Singleton<gameBase> {
                 }
                 break;
 
-            case 3:
+            case ConstGame.STAGETYPE_Tag:
                 if(ServerCommon.IsServer) {
                     Native.TrackPageView("/Stage-T/Clear");
                 }
@@ -2240,7 +2240,7 @@ public class gameBase : Singleton<gameBase> {
                 break;
         }
 
-        if(STAGE_TYPE == 1) {
+        if(STAGE_TYPE == ConstGame.STAGETYPE_Normal) {
             // This unlock uses 29.9 s, while the release effect in OnComplete_BridgeWait uses
             // 29.99 s. A final time of exactly 29.99 s unlocks hard mode without showing the
             // effect.
@@ -2248,13 +2248,13 @@ public class gameBase : Singleton<gameBase> {
                 CustomSaveData.save_field.hardStage = 1;
                 Native.TrackPageView("/Release/H");
             }
-        }else if(STAGE_TYPE == 2) {
+        }else if(STAGE_TYPE == ConstGame.STAGETYPE_Hard) {
             if(CustomSaveData.save_field.tagStage < 1) {
                 CustomSaveData.save_field.tagStage = 1;
                 Native.TrackPageView("/Release/T");
             }
             if (CustomSaveData.save_field.thanksTagPlay == 0) {
-                CustomSaveData.save_field.thanksTagPlay = 1;
+                CustomSaveData.save_field.thanksTagPlay = ThanksUIState.PLAYED;
             }
         }
         
@@ -2306,7 +2306,7 @@ public class gameBase : Singleton<gameBase> {
             // 30, light 1 is at (-15 + 1) × 40 - 12 = -572 and light 30 is at 588. The integer
             // division -getStageLimit() / 2 happens before the float conversion.
             float calc = ((-getStageLimit() / 2 + ct) * 40) - 12f;
-            Vector3 pos = new Vector3(calc, -142f, -20f);
+            Vector3 pos = new Vector3(calc, ConstGame.LIGHTSOBJ_START_POS_Y, -20f);
 
             // The z scale is -20; it is passed through as given.
             Lights_Obj[ct] = GameBase_Instantiate(getRootDir() + "StageLights", getGameContainerStatusObjTransform(), pos.x, pos.y, pos.z, 36f, 40f, -20f, "StageLights_" + ct);
@@ -2435,11 +2435,11 @@ public class gameBase : Singleton<gameBase> {
     /// <param name="_score"> ステージのクリアタイムを入れてください </param>
     /// <returns></returns>
     public string getRankingClass(int _score) {
-        if (p_StageType == 1) {
+        if (p_StageType == ConstGame.STAGETYPE_Normal) {
             return getRankingNormalClass(_score);
-        } else if(p_StageType == 2) {
+        } else if(p_StageType == ConstGame.STAGETYPE_Hard) {
             return getRankingHardClass(_score);
-        } else if(p_StageType == 3) {
+        } else if(p_StageType == ConstGame.STAGETYPE_Tag) {
             return getRankingTagClass(_score);
         }
 
@@ -2679,9 +2679,9 @@ public class gameBase : Singleton<gameBase> {
     }
 
     public Message.Game_msg GetResultSNS_Type_0() {
-        if (p_StageType == 2) {
+        if (p_StageType == ConstGame.STAGETYPE_Hard) {
             return Message.Game_msg.RESULT_SNS_10_MSG;
-        } else if (p_StageType == 3) {
+        } else if (p_StageType == ConstGame.STAGETYPE_Tag) {
             return Message.Game_msg.RESULT_SNS_20_MSG;
         } else {
             return Message.Game_msg.RESULT_SNS_00_MSG;
@@ -2689,9 +2689,9 @@ public class gameBase : Singleton<gameBase> {
     }
 
     public Message.Game_msg GetResultSNS_Type_1() {
-        if (p_StageType == 2) {
+        if (p_StageType == ConstGame.STAGETYPE_Hard) {
             return Message.Game_msg.RESULT_SNS_11_MSG;
-        } else if (p_StageType == 3) {
+        } else if (p_StageType == ConstGame.STAGETYPE_Tag) {
             return Message.Game_msg.RESULT_SNS_21_MSG;
         } else {
             return Message.Game_msg.RESULT_SNS_01_MSG;
@@ -2699,9 +2699,9 @@ public class gameBase : Singleton<gameBase> {
     }
 
     public Message.Game_msg GetResultSNS_Type_2() {
-        if (p_StageType == 2) {
+        if (p_StageType == ConstGame.STAGETYPE_Hard) {
             return Message.Game_msg.RESULT_SNS_12_MSG;
-        } else if (p_StageType == 3) {
+        } else if (p_StageType == ConstGame.STAGETYPE_Tag) {
             return Message.Game_msg.RESULT_SNS_22_MSG;
         } else {
             return Message.Game_msg.RESULT_SNS_02_MSG;
