@@ -22,9 +22,7 @@ public class BlockParams : StageCollisionObjectBase
 	
 	public override float getRootObj_x ()
 	{
-		float _pos_x = 0f;
 		// Subtracts offset_pos so the laser hit point can be tuned for each block.
-		_pos_x = this.RootObj.transform.localPosition.x - this.offset_pos;
-		return _pos_x;
+		return this.RootObj.transform.localPosition.x - this.offset_pos;
 	}
 }

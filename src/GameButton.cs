@@ -20,8 +20,6 @@ public class GameButton : MonoBehaviour {
     void OnNGUIButton_Shot(){
         // A pressed shot button has no effect while the game is paused.
         if (Singleton<gameBase>.GetInstance().getIsGameBasePause()) return;
-
-        if (Singleton<gameBase>.GetInstance().getIsGameBasePause()) return;
         Singleton<gameBase>.GetInstance().ModeControllerInst.PushShotButton();
     }
 

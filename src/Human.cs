@@ -69,7 +69,7 @@ public class Human : MonoBehaviour {
 		// Cleared before each cast, so a miss leaves 0.
 		this.hit_pos_x = 0f;
 		
-		Vector3 shot_pos = new Vector3(this.ShotPosObj.transform.position.x, this.ShotPosObj.transform.position.y, this.ShotPosObj.transform.position.z);
+		Vector3 shot_pos = this.ShotPosObj.transform.position;
 		
 		// The ray goes 1000 units to the right and reports the nearest hit, the first block in the
 		// laser's path.

@@ -189,7 +189,7 @@ public class MapChips : MonoBehaviour {
 			// The prefab is loaded even for value 0; it is only used when the value is non-zero.
 			Object prefabTip = AddDictionary(val);
 			if(val != 0){
-				GameObject MapChipParts = ChipMake(
+				ChipMake(
 					ObjSer, 
 					POS_Y[y], 
 					POS_X[x], 

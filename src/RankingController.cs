@@ -7,7 +7,7 @@ public class RankingController : MonoBehaviour
 	private string m_EncryptedUniqueId;
 	private JSONObject m_JSONRankingData;
 	private JSONObject m_SendResponse;
-	private bool[] m_IsSendSuccess = new bool[(int)Ranking_Num];
+	private bool[] m_IsSendSuccess = new bool[Ranking_Num];
 
 	/// <summary>
 	/// ランキング通信系
@@ -185,8 +185,7 @@ public class RankingController : MonoBehaviour
 				};
 
 				//=====重複を入れないランキング(Top100)====//
-				int total_count = 0;
-				total_count = in_rankingData.keys.Count;
+				int total_count = in_rankingData.keys.Count;
 				
 				//===全てのランキングデータをリストに入れていく===//
 				List<RankingData> top_100_list = new List<RankingData>();
@@ -387,10 +386,9 @@ public class RankingController : MonoBehaviour
 	{
 		string userKey = m_EncryptedUniqueId;
 		int[] score_info = SaveData.SystemSaveData.CurrentRankingPoint;
-		string send_userName = userName;
 		string data = ((int)SaveData.SystemSaveData.TrackRecord).ToString();
 
-		sendData2(userKey , ranking_id , score_info[ranking_id] , send_userName , data);
+		sendData2(userKey , ranking_id , score_info[ranking_id] , userName , data);
 	}
 
 	public void sendData(int ranking_id)

@@ -26,7 +26,7 @@ public static class SaveData
 		private bool m_SEEnabled  = true;
 		
 		// ランキング
-		private int[] m_CurrentRankingPoint = new int[(int)RankingController.Ranking_Num]{-1 , -1};
+		private int[] m_CurrentRankingPoint = new int[RankingController.Ranking_Num]{-1 , -1};
 		
 		//ランキングを最後にやった時に送られてきた自分の順位
 		private TRACK_RECORD m_TrackRecord = TRACK_RECORD.NONE;
@@ -100,7 +100,7 @@ public static class SaveData
 	//===バージョンに応じてセーブのキーを生成===//
 	public static string CreateCustomSaveDataKey()
 	{
-		return "SaveData_" + Property.SAVE_VERSION.ToString();
+		return "SaveData_" + Property.SAVE_VERSION;
 	}
 	public static string CreateSystemSaveDataKey()
 	{
@@ -125,7 +125,7 @@ public static class SaveData
 		// Stamps the custom data key into the system data so Load<T> can later refuse custom data
 		// written under another SAVE_VERSION.
 		SystemSaveData.CustomSaveDataVersion 	= CreateCustomSaveDataKey();
-		SerializeHelper.Serialize<SystemSaveField>(CreateSystemSaveDataKey(), (SystemSaveField)m_SystemSave);
+		SerializeHelper.Serialize<SystemSaveField>(CreateSystemSaveDataKey(), m_SystemSave);
 
 		PlayerPrefs.Save();
 	}
@@ -134,7 +134,7 @@ public static class SaveData
 		where T : class
 	{
 		SystemSaveData.CustomSaveDataVersion = CreateCustomSaveDataKey();
-		SerializeHelper.Serialize<SystemSaveField>(CreateSystemSaveDataKey(), (SystemSaveField)m_SystemSave);
+		SerializeHelper.Serialize<SystemSaveField>(CreateSystemSaveDataKey(), m_SystemSave);
 		SerializeHelper.Serialize<T>(CreateCustomSaveDataKey(), custom_savedata);
 		
 		PlayerPrefs.Save();
@@ -146,7 +146,7 @@ public static class SaveData
 		// defaults.
 		SystemSaveField load_object = SerializeHelper.Deserialize<SystemSaveField>(CreateSystemSaveDataKey());
 		if(load_object != null) {
-			m_SystemSave = (SystemSaveField)load_object;
+			m_SystemSave = load_object;
 		}
 	}
 	
@@ -155,7 +155,7 @@ public static class SaveData
 	{
 		SystemSaveField load_object = SerializeHelper.Deserialize<SystemSaveField>(CreateSystemSaveDataKey());
 		if(load_object != null) {
-			m_SystemSave = (SystemSaveField)load_object;
+			m_SystemSave = load_object;
 		}
 		string custom_savedata_key = CreateCustomSaveDataKey();
 
@@ -166,7 +166,7 @@ public static class SaveData
 			{
 				Debug.LogError("Save Data Version is Defferent");
 			}
-			return (T)null;
+			return null;
 		}
 		
 		return SerializeHelper.Deserialize<T>(custom_savedata_key);

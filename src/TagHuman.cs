@@ -118,7 +118,7 @@ public class TagHuman : Human
         // 1000 is the default end point when nothing is hit, matching the ray length.
         hit_pos_x = 1000f;
         hitObject = null;
-        Vector3 position = new Vector3(ShotPosObj.transform.position.x, ShotPosObj.transform.position.y, ShotPosObj.transform.position.z);
+        Vector3 position = ShotPosObj.transform.position;
         // Counters are raised up front and lowered again for anything other than a target, so a
         // net rise only happens on a target hit.
         ServerInfo.ServerData.BlockHitInc();

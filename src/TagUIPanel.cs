@@ -106,7 +106,7 @@ public class TagUIPanel : MonoBehaviour {
 
     public void HostGameStart()
     {
-        (gameObject.transform.parent.gameObject.GetComponent<UIMenu>()).PushBluetoothStartButton();
+        gameObject.transform.parent.gameObject.GetComponent<UIMenu>().PushBluetoothStartButton();
     }
 
     public void Saerch()
@@ -133,7 +133,7 @@ public class TagUIPanel : MonoBehaviour {
             yield return null;
         }
         // Resetting to zero ends the cooldown window.
-        serachTimer = -0f;
+        serachTimer = 0f;
     }
 
     public void ConnectingServer(string message)
@@ -184,7 +184,7 @@ public class TagUIPanel : MonoBehaviour {
 
     void TagGameStart()
     {
-        (gameObject.transform.parent.gameObject.GetComponent<UIMenu>()).OnPushGameStart();
+        gameObject.transform.parent.gameObject.GetComponent<UIMenu>().OnPushGameStart();
     }
 
     /// <summary>

@@ -771,10 +771,7 @@ public class gameBase : Singleton<gameBase> {
         Vector3 objSize = new Vector3(64f, 64f);
         Vector3 objPos = new Vector3(this.defaultTargetObjX, height, 1f);
 
-        GameObject obj;
-
-        obj = GameBase_Instantiate(pathName, getStageContainer_ObjTransform(), objPos.x, objPos.y, objPos.z, objSize.x, objSize.y, objSize.z, objName);
-        return obj;
+        return GameBase_Instantiate(pathName, getStageContainer_ObjTransform(), objPos.x, objPos.y, objPos.z, objSize.x, objSize.y, objSize.z, objName);
     }
 
     public GameObject CreateNPCTarget() {
@@ -783,17 +780,13 @@ public class gameBase : Singleton<gameBase> {
         Vector3 objSize = new Vector3(64f, 64f);
         Vector3 objPos = new Vector3(defaultTargetObjX, 6f, 1f);
 
-        GameObject obj;
-        obj = GameBase_Instantiate(pathName, getStageContainer_ObjTransform(), objPos.x, objPos.y, objPos.z, objSize.x, objSize.y, objSize.z, objName);
-        return obj;
+        return GameBase_Instantiate(pathName, getStageContainer_ObjTransform(), objPos.x, objPos.y, objPos.z, objSize.x, objSize.y, objSize.z, objName);
     }
 
     public GameObject TargetInstantiate( string pathName, Vector3 objPos, Vector3 objSize, string objName) {
-        GameObject obj;
         pathName = this.getRootDir() + pathName;
 
-        obj = GameBase_Instantiate(pathName, getStageContainer_ObjTransform(), objPos.x, objPos.y, objPos.z, objSize.x, objSize.y, objSize.z, objName);
-        return obj;
+        return GameBase_Instantiate(pathName, getStageContainer_ObjTransform(), objPos.x, objPos.y, objPos.z, objSize.x, objSize.y, objSize.z, objName);
     }
 
     /// <summary>
@@ -2454,7 +2447,7 @@ public class gameBase : Singleton<gameBase> {
             // The value is truncated to whole seconds. For example, 305 tenths becomes 30, which
             // falls in the 28 < s ≤ 30 bracket. Zero and negative scores give 0 and the lowest
             // class.
-            converScore = (int)(_score / 10);
+            converScore = _score / 10;
         }
 
         // The brackets cover every integer, so the "---" fallback cannot be reached.
@@ -2531,7 +2524,7 @@ public class gameBase : Singleton<gameBase> {
 
         int converScore = 0;
         if (_score > 0) {
-            converScore = (int)(_score / 10);
+            converScore = _score / 10;
         }
 
         if (converScore <= 2) {
@@ -2607,7 +2600,7 @@ public class gameBase : Singleton<gameBase> {
 
         int converScore = 0;
         if (_score > 0) {
-            converScore = (int)(_score / 10);
+            converScore = _score / 10;
         }
 
         if (converScore <= 2) {

@@ -254,8 +254,6 @@ namespace ServerInfo
 				return;
 			}
 
-			barrierChipObj.GetComponentInChildren<BarrierDestroyObject>();
-
 			// Expects the chip to have a BarrierDestroyObject child.
 			barrierChipObj.GetComponentInChildren< BarrierDestroyObject >().ReceiveCrush();
 
