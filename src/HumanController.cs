@@ -96,16 +96,16 @@ public class HumanController : Singleton<HumanController>
 	/// <param name="_from">_from.</param>
 	/// <param name="_to">_to.</param>
 	/// <param name="_time">_time.</param>
-	/// <param name="_onUdate">_on udate.</param>
+	/// <param name="_onUpdate">_on update.</param>
 	/// <param name="_onComplete">_on complete.</param>
 	/// <param name="go">Go.</param>
-	public static void HumaniTweenValueTo(float _from, float _to, float _time, string _onUdate, string _onComplete, GameObject go)
+	public static void HumaniTweenValueTo(float _from, float _to, float _time, string _onUpdate, string _onComplete, GameObject go)
 	{
 		iTween.ValueTo(go, iTween.Hash(
 				"from", _from,
 				"to", _to,
 				"time", _time,
-				"onupdate", _onUdate,
+				"onupdate", _onUpdate,
 				"easeType", iTween.EaseType.linear,
 				"oncomplete", _onComplete,
 				"oncompletetarget", go

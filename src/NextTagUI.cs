@@ -14,7 +14,7 @@ public class NextTagUI : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		onPushButton = false;
-		if(type == TagUIPanel.PrefabList.Player_1_Waitting)StartCoroutine(ServerConnetingTimer());
+		if(type == TagUIPanel.PrefabList.Player_1_Waitting)StartCoroutine(ServerConnectingTimer());
 	}
 
 	void OnDestroy()
@@ -71,7 +71,7 @@ public class NextTagUI : MonoBehaviour {
 		Destroy(this.gameObject);
 	}
 
-	IEnumerator ServerConnetingTimer(){
+	IEnumerator ServerConnectingTimer(){
 		float timer = 0;
 		// After 30 seconds without a guest, the dialog shows the timeout step and Bluetooth is
 		// turned off.
@@ -116,7 +116,7 @@ public class NextTagUI : MonoBehaviour {
 	public void HostSeach()
 	{
         if(type != TagUIPanel.PrefabList.Player_2_Search)return;
-        transform.parent.gameObject.GetComponent<TagUIPanel>().Saerch();
+        transform.parent.gameObject.GetComponent<TagUIPanel>().Search();
 	}
 
 	public void ClientConnected()

@@ -28,10 +28,10 @@ public class StartButtonActive:MonoBehaviour{
 //ボタンの状態を初期化する
 	void OnEnable()
 	{
-		StartCoroutine(Initilize());
+		StartCoroutine(Initialize());
 	}
 //ボタンの状態を初期化するコルーチン
-	IEnumerator Initilize()
+	IEnumerator Initialize()
 	{
 	//1フレーム待つ
 		yield return null;

@@ -188,13 +188,13 @@ public class TagHuman : Human
         iTweenTimer(0.85f, "OnComplete_TargetOutWait");
     }
 
-    private void iTweenValueTo(float _from, float _to, float _time, string _onUdate, string _onComplete)
+    private void iTweenValueTo(float _from, float _to, float _time, string _onUpdate, string _onComplete)
     {
         iTween.ValueTo(gameObject, iTween.Hash(
             "from", _from,
             "to", _to,
             "time", _time,
-            "onupdate", _onUdate,
+            "onupdate", _onUpdate,
             "easeType", iTween.EaseType.linear,
             "oncomplete", _onComplete,
             "oncompletetarget", gameObject)

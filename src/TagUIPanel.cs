@@ -24,9 +24,9 @@ public class TagUIPanel : MonoBehaviour {
 
     /// <summary>
     /// This is zero when idle, counts up to 2 s while a search is running, and is then reset so
-    /// Saerch accepts the next call.
+    /// Search accepts the next call.
     /// </summary>
-    float serachTimer = 0;
+    float searchTimer = 0;
     /// <summary>
     /// If no BluetoothManager exists, OnBluetooth and the thread stop in Start are skipped.
     /// </summary>
@@ -109,11 +109,11 @@ public class TagUIPanel : MonoBehaviour {
         gameObject.transform.parent.gameObject.GetComponent<UIMenu>().PushBluetoothStartButton();
     }
 
-    public void Saerch()
+    public void Search()
     {
         // Calls within about 2 s of a previous search are ignored, so repeated taps do not start
         // more server searches.
-        if(serachTimer > 0f)
+        if(searchTimer > 0f)
         {
             return;
         }
@@ -127,13 +127,13 @@ public class TagUIPanel : MonoBehaviour {
 
     private IEnumerator SearchTimer()
     {
-        while (serachTimer < 2)
+        while (searchTimer < 2)
         {
-            serachTimer += Time.deltaTime;
+            searchTimer += Time.deltaTime;
             yield return null;
         }
         // Resetting to zero ends the cooldown window.
-        serachTimer = 0f;
+        searchTimer = 0f;
     }
 
     public void ConnectingServer(string message)

@@ -5,7 +5,7 @@ public class Target : StageCollisionObjectBase {
     public GameObject RootObj;
 
   
-	private static int tartgetCreateCount = 0;
+	private static int targetCreateCount = 0;
 	void Start () {
 
         // メインモードなら終了
@@ -13,7 +13,7 @@ public class Target : StageCollisionObjectBase {
         {
             return;
         }
-		tartgetCreateCount++;
+		targetCreateCount++;
 		// Tag-mode targets get a fully frozen, gravity-free Rigidbody so they register collisions
 		// without moving.
 		gameObject.AddComponent<Rigidbody>();
@@ -129,7 +129,7 @@ public class Target : StageCollisionObjectBase {
         }
         // This counter pairs with the increment in Start; both are skipped in main mode so it
         // stays balanced.
-        tartgetCreateCount--;
+        targetCreateCount--;
 
         // ゲーム終了していたら無視
         if (gameBase.GetInstance().IsNotInGame)
@@ -139,7 +139,7 @@ public class Target : StageCollisionObjectBase {
 
         // The last tag-mode target to be destroyed triggers the clear message and breaks every
         // gate.
-        if (tartgetCreateCount == 0)
+        if (targetCreateCount == 0)
         {
             // The clear message is sent before the ModeControllerInst check, so it goes out even
             // when the gate update is skipped.

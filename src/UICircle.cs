@@ -22,10 +22,10 @@ public class UICircle : EX2D_EventBase {
     /// These are per-slot offsets for up to three buttons; a fourth object in circleObjects would
     /// index past this array.
     /// </summary>
-    float[] testDeleta = { 0, Mathf.PI * 2 / 3, -Mathf.PI * 2 / 3 };
+    float[] thetaOffsets = { 0, Mathf.PI * 2 / 3, -Mathf.PI * 2 / 3 };
     float theta = 0;
 
-    ButtonType butttonType = ButtonType.Front;
+    ButtonType buttonType = ButtonType.Front;
 
     bool movingFlag = false;
 
@@ -85,7 +85,7 @@ public class UICircle : EX2D_EventBase {
     {
         for(int i = 0; i < circleObjects.Count; i++)
         {
-            float new_theta = theta - testDeleta[i];
+            float new_theta = theta - thetaOffsets[i];
             Vector3 pos = new Vector3(0,Mathf.Sin(new_theta) * R * 1.1f, Mathf.Cos(new_theta) * R);
             circleObjects[i].transform.localPosition = pos;
         }
@@ -187,24 +187,24 @@ public class UICircle : EX2D_EventBase {
         // buttons to the front.
         float stackAngle = theta + Mathf.PI * 2/3;
 
-        if (butttonType == ButtonType.Front)
+        if (buttonType == ButtonType.Front)
         {
             StartCoroutine(CircleUnderMoving(stackAngle, stackAngle));
-            butttonType = ButtonType.Under;
+            buttonType = ButtonType.Under;
         }
-        else if (butttonType == ButtonType.Under)
+        else if (buttonType == ButtonType.Under)
         {
             StartCoroutine(CircleUnderMoving(stackAngle, stackAngle));
-            butttonType = ButtonType.Top;
+            buttonType = ButtonType.Top;
         }
-        else if (butttonType == ButtonType.Top)
+        else if (buttonType == ButtonType.Top)
         {
             StartCoroutine(CircleUnderMoving(stackAngle, 0));
-            butttonType = ButtonType.Front;
+            buttonType = ButtonType.Front;
         }
-        // butttonType has already moved on, so the button highlighted here is the one arriving at
+        // buttonType has already moved on, so the button highlighted here is the one arriving at
         // the front.
-        circleObjects[(int)butttonType].GetComponent<StartButtonActive>().ButtonActive();
+        circleObjects[(int)buttonType].GetComponent<StartButtonActive>().ButtonActive();
     }
 
     void movingUp()
@@ -219,21 +219,21 @@ public class UICircle : EX2D_EventBase {
         }
         float stackAngle = theta - Mathf.PI * 2 / 3;
 
-        if (butttonType == ButtonType.Front)
+        if (buttonType == ButtonType.Front)
         {
             StartCoroutine(CircleUpMoving(stackAngle, stackAngle));
-            butttonType = ButtonType.Top;
+            buttonType = ButtonType.Top;
         }
-        else if (butttonType == ButtonType.Top)
+        else if (buttonType == ButtonType.Top)
         {
             StartCoroutine(CircleUpMoving(stackAngle, stackAngle));
-            butttonType = ButtonType.Under;
+            buttonType = ButtonType.Under;
         }
-        else if (butttonType == ButtonType.Under)
+        else if (buttonType == ButtonType.Under)
         {
             StartCoroutine(CircleUpMoving(stackAngle, 0));
-            butttonType = ButtonType.Front;
+            buttonType = ButtonType.Front;
         }
-        circleObjects[(int)butttonType].GetComponent<StartButtonActive>().ButtonActive();
+        circleObjects[(int)buttonType].GetComponent<StartButtonActive>().ButtonActive();
     }
 }

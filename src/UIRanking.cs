@@ -80,12 +80,12 @@ public class UIRanking : UIController {
     }
 
 	void Start() {
-		Transform grid_objecct = transform.FindChild("DraggablePanel/Grid");
-		if( grid_objecct != null ) {
+		Transform grid_object = transform.FindChild("DraggablePanel/Grid");
+		if( grid_object != null ) {
 			// Rows are created once; names are padded with D2, e.g. Item_05, while Item_99 is the
 			// last.
 			for( int i=0; i<RANKING_LIST_NUM; ++i ) {
-				GameObject obj = NGUITools.AddChild(grid_objecct.gameObject, m_RankingPanel_Prefab);
+				GameObject obj = NGUITools.AddChild(grid_object.gameObject, m_RankingPanel_Prefab);
 				if( obj != null ) {
 					obj.name = "Item_"+i.ToString("D2");
 					UIRankingPanel panel = obj.GetComponent<UIRankingPanel>();
@@ -106,7 +106,7 @@ public class UIRanking : UIController {
 					}
 				}
 			}
-			m_UIGrid = grid_objecct.gameObject.GetComponent<UIGrid>();
+			m_UIGrid = grid_object.gameObject.GetComponent<UIGrid>();
 			if (m_UIGrid != null) {
 				m_UIGrid.Reposition();
 			}

@@ -200,7 +200,7 @@ public class gameBase : Singleton<gameBase> {
     /// <summary>
     /// 各ステージタイプの残り時間(10倍した値)を保存する
     /// </summary>
-    private int[] reast_time_save = new int[3];
+    private int[] rest_time_save = new int[3];
 
     /// <summary>
     /// 自動でショットを行うかどうか
@@ -436,12 +436,12 @@ public class gameBase : Singleton<gameBase> {
     /// <returns></returns>
     public int GetNewRecord() {
         // Valid only for STAGE_TYPE 1–3. The value is tenths of a second remaining.
-        return reast_time_save[STAGE_TYPE - 1];
+        return rest_time_save[STAGE_TYPE - 1];
     }
 
     public int [] GetSingleNewRecord() {
         // Returns only the normal and hard records.
-        int [] n = { reast_time_save[0],reast_time_save[1] };
+        int [] n = { rest_time_save[0],rest_time_save[1] };
         return n;
     }
 
@@ -1100,7 +1100,7 @@ public class gameBase : Singleton<gameBase> {
             TimeText.text = string.Format("{0,0:0.0}", getLeastTime());
             // Records are stored as remaining time × 10, truncated. For example, 12.34 s remaining
             // becomes 123.
-            reast_time_save[STAGE_TYPE - 1] = (int)(getLeastTime() * 10.0f);
+            rest_time_save[STAGE_TYPE - 1] = (int)(getLeastTime() * 10.0f);
 
 
 
@@ -1335,7 +1335,7 @@ public class gameBase : Singleton<gameBase> {
 
 
         // Shows the recorded tenths back as seconds. For example, 123 is shown as "12.3".
-        AppUI_ResultInit(string.Format("{0,0:0.0}", (GetNewRecord() * 0.1f)) + App.UI.GetGameMessage(Message.Game_msg.SECONDS), getRankingClass(reast_time_save[STAGE_TYPE - 1]));
+        AppUI_ResultInit(string.Format("{0,0:0.0}", (GetNewRecord() * 0.1f)) + App.UI.GetGameMessage(Message.Game_msg.SECONDS), getRankingClass(rest_time_save[STAGE_TYPE - 1]));
     }
 
 
@@ -1594,7 +1594,7 @@ public class gameBase : Singleton<gameBase> {
         StartCoroutine(SynchronismStart());
     }
 
-    public byte TagGameSatartFlag
+    public byte TagGameStartFlag
     {
         set {
             tagGameStartFlag = value;
@@ -1603,7 +1603,7 @@ public class gameBase : Singleton<gameBase> {
 
     IEnumerator SynchronismStart() {
         int syncCnt = 0;
-        // Loops until another component sets the flag to 1 through TagGameSatartFlag. ResetGame
+        // Loops until another component sets the flag to 1 through TagGameStartFlag. ResetGame
         // sets it to 0 before this can start.
         while(tagGameStartFlag != 1) { // 1が開始の判定。
             // If Bluetooth drops, the loop times out and breaks, but the countdown below still
@@ -1905,13 +1905,13 @@ public class gameBase : Singleton<gameBase> {
     /// <param name="_from">初期値</param>
     /// <param name="_to">目的地点</param>
     /// <param name="_time">所用時間</param>
-    /// <param name="_onUdate">動作中に呼ばれるコールバック処理</param>
+    /// <param name="_onUpdate">動作中に呼ばれるコールバック処理</param>
     /// <param name="_onComplete">動作が完了したら呼ばれるコールバック処理</param>
-    private void iTweenValueTo(float _from, float _to, float _time, string _onUdate, string _onComplete) {
+    private void iTweenValueTo(float _from, float _to, float _time, string _onUpdate, string _onComplete) {
 
         /* 数値変化の速度量は、_from,_to,_timeから算出されている */
         iTween.ValueTo(base.gameObject, iTween.Hash("from", _from, "to", _to, "time", _time,
-                                                        "onupdate", _onUdate, "easeType", iTween.EaseType.linear,
+                                                        "onupdate", _onUpdate, "easeType", iTween.EaseType.linear,
                                                         "oncomplete", _onComplete, "oncompletetarget", base.gameObject));
     }
 
@@ -2039,7 +2039,7 @@ public class gameBase : Singleton<gameBase> {
             TimeText.text = string.Format("{0,0:0.0}", getLeastTime());
             // The record slot is overwritten on every tick, so at all-clear it holds the final
             // remaining time. It is indexed by STAGE_TYPE - 1, so STAGE_TYPE must be 1–3.
-            reast_time_save[STAGE_TYPE - 1] = (int)(getLeastTime() * 10.0f);
+            rest_time_save[STAGE_TYPE - 1] = (int)(getLeastTime() * 10.0f);
         } else {
             TimeText.text = "0";
 
@@ -2063,9 +2063,9 @@ public class gameBase : Singleton<gameBase> {
     /// TIME_SPAN毎にこの関数がコールされる。
     /// </summary>
     private void TimeOverCheck() {
-        float reast_time = getLeastTime();
+        float rest_time = getLeastTime();
 
-        if (reast_time <= 0.0f) {
+        if (rest_time <= 0.0f) {
             /* 時間切れだった */
             gameOver();
             return;
@@ -2073,7 +2073,7 @@ public class gameBase : Singleton<gameBase> {
 
 
         /* 判定５秒以下なのでエフェクト層を赤色に、時間表示は赤色に */
-        if (reast_time <= 5f) {
+        if (rest_time <= 5f) {
             if (TIME_COLOR_MODE != 2) {
                 App.Sound.PlaySE("SIREN_02");
                 TIME_COLOR_MODE = 2;
@@ -2082,7 +2082,7 @@ public class gameBase : Singleton<gameBase> {
             }
         }
         /* 判定10秒以下5秒より上なので表示色を黄色に */
-        else if (reast_time > 5f && reast_time <= 10f) {
+        else if (rest_time > 5f && rest_time <= 10f) {
             if (TIME_COLOR_MODE != 1) {
                 App.Sound.PlaySE("SIREN_02");
                 TIME_COLOR_MODE = 1;
@@ -2091,7 +2091,7 @@ public class gameBase : Singleton<gameBase> {
             }
         }
         /*  それ以上なら通常の色に戻す */
-        else if (reast_time >= 10f && TIME_COLOR_MODE != 0) {
+        else if (rest_time >= 10f && TIME_COLOR_MODE != 0) {
             TIME_COLOR_MODE = 0;
             time_color_change(0.75f, 0.9f, 0.8f);
         }

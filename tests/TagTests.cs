@@ -336,7 +336,7 @@ public class TagTests : GameTest
 		// What this test's save and targets leave in the game's statics.
 		CustomSaveData.save_field = new CustomSaveData.SaveField();
 		SaveData.SystemSaveData = new SaveData.SystemSaveField();
-		typeof(Target).GetField("tartgetCreateCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		typeof(Target).GetField("targetCreateCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		base.Dispose();
 	}
 }

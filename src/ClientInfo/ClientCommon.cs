@@ -26,7 +26,7 @@ namespace ClientInfo
                 return;
             }
             StageSyncStartInit();
-            ClientData.startFlag  = ClientData.clientFalgOff;
+            ClientData.startFlag  = ClientData.clientFlagOff;
             ClientData.serverElapsedTime = 0;
         }
         
@@ -79,7 +79,7 @@ namespace ClientInfo
         /// </summary>
         public static void StageSyncStartInit()
         {
-            ClientData.stageSyncStart = ClientData.clientFalgOff;
+            ClientData.stageSyncStart = ClientData.clientFlagOff;
             ClientData.blockHitNum = 0;
             ClientData.perfectClear = 0;
         }
@@ -96,7 +96,7 @@ namespace ClientInfo
                 BluetoothManager.ClientSendBluetoothMessage(BluetoothManager.BluetoothMessage.SynchronismStart,
                                                             string.Empty);
             }
-            Singleton<gameBase>.GetInstance().TagGameSatartFlag = ClientData.startFlag;        
+            Singleton<gameBase>.GetInstance().TagGameStartFlag = ClientData.startFlag;        
         }
 	}
 }

@@ -10,7 +10,7 @@ namespace ClientInfo
         /// <summary>
         /// クライアントフラグOFF
         /// </summary>
-        internal const byte clientFalgOff = 0;
+        internal const byte clientFlagOff = 0;
 
         /// <summary>
         /// クライアントフラグON

@@ -57,14 +57,14 @@ namespace ClientInfo
             // If parsing fails, index becomes 0, not -1, so chip 0 is looked up.
             int.TryParse(recvparam, out index);
 
-			GameObject mapChippObj = Singleton<gameBase>.GetInstance().MapChipObj(index);
-            if(mapChippObj == null)
+			GameObject mapChipObj = Singleton<gameBase>.GetInstance().MapChipObj(index);
+            if(mapChipObj == null)
             {
                 return;
             }
             App.Sound.PlaySE("SHOT_01");
             // Uses ReceiveCrush, which sends nothing back, so the destruction is not echoed.
-            mapChippObj.GetComponentInChildren<BarrierDestroyObject>().ReceiveCrush();
+            mapChipObj.GetComponentInChildren<BarrierDestroyObject>().ReceiveCrush();
         }
 
         /// <summary>
@@ -77,13 +77,13 @@ namespace ClientInfo
             int index = -1;
             int.TryParse(recvparam, out index);
 
-			GameObject mapChippObj = Singleton<gameBase>.GetInstance().MapChipObj(index);
-            if(mapChippObj == null)
+			GameObject mapChipObj = Singleton<gameBase>.GetInstance().MapChipObj(index);
+            if(mapChipObj == null)
             {
                 return;
             }
             // Passes a fixed 254 to ReceiveCrush.
-            mapChippObj.GetComponentInChildren<Target>().ReceiveCrush( 254f );
+            mapChipObj.GetComponentInChildren<Target>().ReceiveCrush( 254f );
         }
 
         public static void Retry()

@@ -153,7 +153,7 @@ namespace ServerInfo
 		public static void ChangeSyncGameStartFlag()
 		{
             // Copies whatever the local gameStartFlag holds into gameBase.
-            Singleton<gameBase>.GetInstance().TagGameSatartFlag = ServerData.gameStartFlag;
+            Singleton<gameBase>.GetInstance().TagGameStartFlag = ServerData.gameStartFlag;
 		}
 	}
 
